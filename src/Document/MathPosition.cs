@@ -5,7 +5,7 @@ using System.Windows.Documents;
 using Sytazo.Windows.MathEditor.Editing;
 using Sytazo.Windows.MathEditor.Selection.Handler;
 using Sytazo.Windows.MathEditor.Utils;
-using Linq;
+using Sytazo.Linq;
 
 namespace Sytazo.Windows.MathEditor.Document;
 

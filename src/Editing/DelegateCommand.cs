@@ -51,4 +51,39 @@ namespace Sytazo.Windows.MathEditor.Editing
             remove => CommandManager.RequerySuggested -= value;
         }
     }
+
+    /// <summary>
+    /// Wraps an action that takes the command parameter, which may be null; the command can always
+    /// execute.
+    /// </summary>
+    internal class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> _executeMethod;
+
+        public DelegateCommand(Action<T> execute)
+        {
+            if (execute == null)
+            {
+                throw new ArgumentNullException("execute");
+            }
+
+            this._executeMethod = execute;
+        }
+
+        public void Execute(object parameter)
+        {
+            this._executeMethod((T) parameter);
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
+        }
+    }
 }

@@ -46,7 +46,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// </summary>
         /// <param name="vath">抽象的VathBase</param>
         /// <param name="mathArea">传入的数据MathArea</param>
-        public static IMath? GetMathBase(VathBase vath, MathArea mathArea)
+        public static IMath? GetMathBase(this VathBase vath, MathArea mathArea)
         {
             if (vath is null) // 支持 垃圾数据回收
             {

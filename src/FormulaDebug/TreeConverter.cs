@@ -57,12 +57,12 @@ namespace Sytazo.Windows.MathEditor.FormulaDebug
         {
             switch (nodeType)
             {
-                case FormulaTreeNodeType.Node:
-                    return TreeNodeType.Node;
+                case FormulaTreeNodeType.Data:
+                    return TreeNodeType.Data;
                 case FormulaTreeNodeType.Caret:
                     return TreeNodeType.Caret;
                 default:
-                    // Any node type other than Node or Caret stops the conversion with an
+                    // Any node type other than Data or Caret stops the conversion with an
                     // exception.
                     throw new InvalidOperationException("没有找到匹配的类型");
             }

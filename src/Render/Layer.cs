@@ -1,6 +1,4 @@
 using System.Windows;
-using Sytazo.Windows.MathEditor.Core;
-using Sytazo.Windows.MathEditor.Model;
 
 namespace Sytazo.Windows.MathEditor.Render;
 

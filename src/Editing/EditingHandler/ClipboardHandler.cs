@@ -1,4 +1,5 @@
 using System.Windows;
+using Sytazo.Documents;
 using Sytazo.Windows.MathEditor.Document;
 using Sytazo.Windows.MathEditor.Selection.EditHandler;
 using Sytazo.Windows.MathEditor.Selection.Helper;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Input;
-using Sytazo.Documents.Extensions;
 using Sytazo.Windows.MathEditor.Document;
 
 namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
