@@ -206,11 +206,14 @@ public class MathPosition
     /// <param name="position"></param>
     public void SetNewPosition(MathPosition position)
     {
-        // Only index and row are taken, so any pending lists on this instance stay as they were.
+        // Index and row are taken and what was pending here is dropped, so this instance stands
+        // exactly where the given position stands.
         if (position == null) { throw new ArgumentNullException(nameof(position)); }
 
         this.CurrentIndex = position.CurrentIndex;
         this.CurrentMathRow = position.CurrentMathRow;
+        this.InsertMaths.Clear();
+        this.RemoveMaths.Clear();
     }
 
     #endregion

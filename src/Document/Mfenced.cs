@@ -16,7 +16,11 @@ namespace Sytazo.Windows.MathEditor.Document
         {
         }
 
-        public Mfenced(MathBase content) : this(new List<MathBase>() { content })
+        /// <summary>
+        /// A row given as the content is the fence's row: its children are taken, so no row is
+        /// nested in the fence's own.
+        /// </summary>
+        public Mfenced(MathBase content) : this(content is Mrow ? content.Contents.Cast<MathBase>().ToList() : new List<MathBase>() { content })
         {
 
         }

@@ -39,6 +39,12 @@ namespace Sytazo.Windows.MathEditor.Render
             }
         }
 
+        protected Vatom(string c, ContentType type)
+        {
+            _contentString = c;
+            _contentType = type;
+        }
+
         private ContentType Type => _contentType;
 
         protected override Size MeasureOverride(Size availableSize)

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace MathEditorDemo
+{
+    public partial class App : Application
+    {
+    }
+}
