@@ -746,7 +746,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             // 光标永远要定位到mtable中，删除行或单元格的时候，光标定位位置需要注意：
             // 1.删除的是列，光标应回到其中相同的列
             // 2.删除的是行，光标移到相邻行的相同列
-            var curIndex = Caret.Position.CurrentIndex;
+            var curIndex = Caret.Position.GetNewPosition().CurrentIndex;
             // When the row becomes empty it is removed, and the caret goes to the end of the
             // previous row. When the first row is removed, mtrIndex is -1, which puts the caret at
             // the head of the new first row.
@@ -768,6 +768,8 @@ namespace Sytazo.Windows.MathEditor.Editing
             {
                 ReplaceMtable(mtable);
             }
+
+            Document.UpdateCaret(Caret.Position);
         }
 
         /// <summary>
@@ -940,7 +942,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             // under it.
             Document.Insert(afterPosition, mtable);
 
-            var anotherPosition = Caret.Position.GetNewPosition();
+            var anotherPosition = afterPosition.GetNewPosition();
 
             // 记录联机操作
             InsertOperation(new InsertMathOperation(Document, Caret, mtable, afterPosition, anotherPosition));
@@ -995,6 +997,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             InsertOperation(new CaretOperation(this, afterPosition, afterMathPosition));
             Caret.SetPosition(afterMathPosition);
+            Document.UpdateCaret(afterMathPosition);
             #endregion
         }
 
@@ -1134,7 +1137,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 var rect = Caret.CaretRect;
                 // PointToScreen throws when the control is not connected to a presentation source.
                 // The error is logged, and (0,0) is returned instead.
-                return PointToScreen(new Point(x, rect.Height));
+                return PointToScreen(new Point(x, rect.Bottom));
             }
             catch (Exception exception)
             {
@@ -1200,6 +1203,8 @@ namespace Sytazo.Windows.MathEditor.Editing
             var mAttribute = new Amstyle(MAttributeString.MathColor, string.Empty);
             var contents = Document.Math.Contents;
             SetMathForeground(contents, mAttribute);
+            //更新公式显示
+            MathView.InvalidateMeasure();
         }
 
         /// <summary>
