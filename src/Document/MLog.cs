@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,36 +6,20 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// MLog为【对数】节点（紧跟在log之后）：作为下标的底数，然后是真数
     /// </summary>
-    public class MLog : MathBase
+    public class MLog : MathStructure
     {
         public MLog() : this(new Mrow(), new Mrow())
         {
         }
 
-        public MLog(MathBase baseContent, MathBase argument)
+        public MLog(MathBase baseContent, MathBase argument) : base(baseContent, argument)
         {
-            this.AddContents(new List<IMath>() { baseContent, argument });
-        }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
         }
 
         /// <summary>
-        /// The argument stands above the lowered base, the reverse of the anchor order.
+        /// The argument stands above the lowered base.
         /// </summary>
-        protected override IMath GetCaretAnchorByDirectionUp(int currentCaretAnchorIndex)
-        {
-            return GetCaretAnchors()[currentCaretAnchorIndex] == Contents[1] ? null : Contents[1] as ICaretAnchor;
-        }
-
-        protected override IMath GetCaretAnchorByDirectionDown(int currentCaretAnchorIndex)
-        {
-            return GetCaretAnchors()[currentCaretAnchorIndex] == Contents[0] ? null : Contents[0] as ICaretAnchor;
-        }
-
-        public override bool IsEnterEnable => false;
+        protected override bool IsSecondAbove => true;
 
         public override VathBase BuildVath()
         {

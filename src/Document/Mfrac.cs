@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,23 +6,15 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Mfrac为【分数】节点：分子在上，分母在下；属性bevelled为斜分数
     /// </summary>
-    public class Mfrac : MathBase
+    public class Mfrac : MathStructure
     {
         public Mfrac() : this(new Mrow(), new Mrow())
         {
         }
 
-        public Mfrac(MathBase numerator, MathBase denominator)
+        public Mfrac(MathBase numerator, MathBase denominator) : base(numerator, denominator)
         {
-            this.AddContents(new List<IMath>() { numerator, denominator });
         }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
-        }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {

@@ -7,15 +7,14 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Mroot为【根式】节点：被开方数和根指数
     /// </summary>
-    public class Mroot : MathBase
+    public class Mroot : MathStructure
     {
         public Mroot() : this(new Mrow(), new Mrow())
         {
         }
 
-        public Mroot(MathBase body, MathBase index)
+        public Mroot(MathBase body, MathBase index) : base(body, index)
         {
-            this.AddContents(new List<IMath>() { body, index });
         }
 
         /// <summary>
@@ -25,8 +24,6 @@ namespace Sytazo.Windows.MathEditor.Document
         {
             return new List<IMath>() { Contents[1], Contents[0] }.Where(c => c is ICaretAnchor).ToList();
         }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {

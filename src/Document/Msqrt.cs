@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,23 +6,15 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Msqrt为【平方根】节点
     /// </summary>
-    public class Msqrt : MathBase
+    public class Msqrt : MathStructure
     {
         public Msqrt() : this(new Mrow())
         {
         }
 
-        public Msqrt(MathBase body)
+        public Msqrt(MathBase body) : base(body)
         {
-            this.AddContents(new List<IMath>() { body });
         }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
-        }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,20 +6,14 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Msubsup为【上下标】节点：底数、下标和上标；底数为Mo时（积分、排列组合）不是光标锚点
     /// </summary>
-    public class Msubsup : MathBase
+    public class Msubsup : MathStructure
     {
         public Msubsup() : this(new Mrow(), new Mrow(), new Mrow())
         {
         }
 
-        public Msubsup(MathBase baseContent, MathBase subscript, MathBase superscript)
+        public Msubsup(MathBase baseContent, MathBase subscript, MathBase superscript) : base(baseContent, subscript, superscript)
         {
-            this.AddContents(new List<IMath>() { baseContent, subscript, superscript });
-        }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
         }
 
         /// <summary>
@@ -38,8 +31,6 @@ namespace Sytazo.Windows.MathEditor.Document
         {
             return GetCaretAnchors()[currentCaretAnchorIndex] == Contents[1] ? null : Contents[1] as ICaretAnchor;
         }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,36 +6,20 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Msup为【上标】节点：底数和上标
     /// </summary>
-    public class Msup : MathBase
+    public class Msup : MathStructure
     {
         public Msup() : this(new Mrow(), new Mrow())
         {
         }
 
-        public Msup(MathBase baseContent, MathBase superscript)
+        public Msup(MathBase baseContent, MathBase superscript) : base(baseContent, superscript)
         {
-            this.AddContents(new List<IMath>() { baseContent, superscript });
-        }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
         }
 
         /// <summary>
-        /// The superscript stands above the base, the reverse of the anchor order.
+        /// The superscript stands above the base.
         /// </summary>
-        protected override IMath GetCaretAnchorByDirectionUp(int currentCaretAnchorIndex)
-        {
-            return GetCaretAnchors()[currentCaretAnchorIndex] == Contents[1] ? null : Contents[1] as ICaretAnchor;
-        }
-
-        protected override IMath GetCaretAnchorByDirectionDown(int currentCaretAnchorIndex)
-        {
-            return GetCaretAnchors()[currentCaretAnchorIndex] == Contents[0] ? null : Contents[0] as ICaretAnchor;
-        }
-
-        public override bool IsEnterEnable => false;
+        protected override bool IsSecondAbove => true;
 
         public override VathBase BuildVath()
         {

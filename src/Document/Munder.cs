@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,16 +6,15 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Munder为【下方】节点：底和下方的内容或重音符号（Mo）
     /// </summary>
-    public class Munder : MathBase
+    public class Munder : MathStructure
     {
         /// <summary>
         /// The attribute that marks the under part as an accent stretched under the base.
         /// </summary>
         internal const string AccentUnder = "accentunder";
 
-        public Munder(MathBase baseContent, MathBase underscript)
+        public Munder(MathBase baseContent, MathBase underscript) : base(baseContent, underscript)
         {
-            this.AddContents(new List<IMath>() { baseContent, underscript });
         }
 
         public Munder(MathBase baseContent, MathBase underscript, bool accentUnder) : this(baseContent, underscript)
@@ -26,13 +24,6 @@ namespace Sytazo.Windows.MathEditor.Document
                 AddMAttribute(new Amstyle(AccentUnder, "true"));
             }
         }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
-        }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {

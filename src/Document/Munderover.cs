@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -7,19 +6,11 @@ namespace Sytazo.Windows.MathEditor.Document
     /// <summary>
     /// Munderover为【上下方】节点：底、上方、下方（第1个为上方，第2个为下方）
     /// </summary>
-    public class Munderover : MathBase
+    public class Munderover : MathStructure
     {
-        public Munderover(MathBase baseContent, MathBase upper, MathBase lower)
+        public Munderover(MathBase baseContent, MathBase upper, MathBase lower) : base(baseContent, upper, lower)
         {
-            this.AddContents(new List<IMath>() { baseContent, upper, lower });
         }
-
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
-        }
-
-        public override bool IsEnterEnable => false;
 
         public override VathBase BuildVath()
         {
