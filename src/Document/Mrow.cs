@@ -29,11 +29,6 @@ namespace Sytazo.Windows.MathEditor.Document
             this.AddContents(contents);
         }
 
-        public override List<IMath> GetCaretAnchors()
-        {
-            return Contents.Where(c => c is ICaretAnchor).ToList();
-        }
-
         public List<IMath> RemoveCaretAnchor()
         {
             return this.GiveBackContents();
