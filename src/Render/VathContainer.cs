@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -45,8 +44,7 @@ public abstract class VathContainer : VathBase
 
     protected bool IsAttributeTrue(string name)
     {
-        return MAttributes?.Any(a => a.Name == name &&
-                                     string.Equals(a.Value, "true", StringComparison.OrdinalIgnoreCase)) == true;
+        return MAttributes.Any(a => a.Name == name && a.Value == "true");
     }
 
     protected void Place(VathBase child, double x, double y)
