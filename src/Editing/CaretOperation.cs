@@ -14,8 +14,9 @@ namespace Sytazo.Windows.MathEditor.Editing
         public CaretOperation(MathArea mathArea, MathPosition prePosition, MathPosition aftPosition)
         {
             _mathArea = mathArea;
-            _prePosition = prePosition;
-            _aftPosition = aftPosition;
+            // Copies: the caret keeps the position it is given, and later edits move it.
+            _prePosition = prePosition.GetNewPosition();
+            _aftPosition = aftPosition.GetNewPosition();
         }
 
         /// <summary>
@@ -23,12 +24,12 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// </summary>
         public void Undo()
         {
-            _mathArea.Caret.SetPosition(_prePosition);
+            _mathArea.Caret.SetPosition(_prePosition.GetNewPosition());
         }
 
         public void Redo()
         {
-            _mathArea.Caret.SetPosition(_aftPosition);
+            _mathArea.Caret.SetPosition(_aftPosition.GetNewPosition());
         }
     }
 }

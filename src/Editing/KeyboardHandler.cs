@@ -197,6 +197,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             EventReportHelper.ReportShortcutKey( "Ctrl+Z");
 
             this.mathArea.UndoRedo.Undo();
+            this.mathArea.Document.UpdateCaret(this.mathArea.Caret.Position);
             ((UIElement)this.mathArea.MathView).InvalidateMeasure();
             this.mathArea.Caret.RefreshCaretBrush();
             this.mathArea.Focus();
@@ -207,6 +208,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             EventReportHelper.ReportShortcutKey("Ctrl+Y");
 
             this.mathArea.UndoRedo.Redo();
+            this.mathArea.Document.UpdateCaret(this.mathArea.Caret.Position);
             ((UIElement)this.mathArea.MathView).InvalidateMeasure();
             this.mathArea.Caret.RefreshCaretBrush();
         }

@@ -1025,7 +1025,15 @@ namespace Sytazo.Windows.MathEditor.Editing
                 {
                     content
                 }
-                : content.Contents;
+                : content.Contents.ToList();
+            if (content is Mrow)
+            {
+                // The base gives its elements up; the undo gives them back with their Father.
+                var operation = new RemoveMatbleOperation(removeMath.Father, content, contents);
+                operation.Redo();
+                InsertOperation(operation);
+            }
+
             PerformInput(contents);
         }
         #endregion
