@@ -92,7 +92,6 @@ namespace Sytazo.Windows.MathEditor.Editing
         public void SetPosition(MathPosition position)
         {
             _position = position;
-            RefreshCaretBrush();
             if (_isShown)
             {
                 Show();
@@ -150,7 +149,19 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public void Show()
         {
+            if (_mathArea.EditMode == EditMode.Select)
+            {
+                // Placing the caret ends a selection; a double click's selection stands, and the
+                // caret stays hidden.
+                _mathArea.ChangeEditMode(EditMode.Insert);
+                if (_mathArea.EditMode == EditMode.Select)
+                {
+                    return;
+                }
+            }
+
             _isShown = true;
+            RefreshCaretBrush();
             _shownLocationX = LocationX;
             _shownCaretRect = CaretRect;
             if (_caretMode == CaretMode.BackgroundHighlight)
@@ -202,7 +213,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         {
             // A copy: the given position may be kept by an undo record.
             SetPosition(position.GetNewPosition());
-            if (_mathArea.IsKeyboardFocused && _mathArea.EditMode == EditMode.Insert)
+            if (_mathArea.IsKeyboardFocused)
             {
                 Show();
             }
