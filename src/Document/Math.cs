@@ -25,11 +25,13 @@ namespace Sytazo.Windows.MathEditor.Document
         }
 
         /// <summary>
-        /// The content becomes the only child, and this formula is the root with no father.
+        /// The content becomes the only child, in a row unless it is one, and this formula is the
+        /// root with no father.
         /// </summary>
         public Math(MathBase content)
         {
             Father = null;
+            content = content as Mrow ?? new Mrow(content);
             content.Father = this;
             Contents.Add(content);
         }

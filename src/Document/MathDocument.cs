@@ -172,12 +172,19 @@ namespace Sytazo.Windows.MathEditor.Document
         }
 
         /// <summary>
-        /// A row of the position that a row holds directly gives its elements to the outer row, and
-        /// the position goes along; null when there is no such row.
+        /// A row of the position, or a row the position stands right behind, that a row holds
+        /// directly gives its elements to the outer row, and the position goes along; null when
+        /// there is no such row.
         /// </summary>
         public IOperation RemoveNestMrow(MathPosition position)
         {
             Settle(position);
+            if (position.CurrentMath is Mrow behind && behind.IsNeedRemove())
+            {
+                position.CurrentMathRow = behind;
+                position.CurrentIndex = behind.Contents.Count - 1;
+            }
+
             if (!(position.CurrentMathRow is Mrow row) || !row.IsNeedRemove())
             {
                 return null;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Sytazo.Windows.MathEditor.Render;
 
@@ -13,6 +14,10 @@ namespace Sytazo.Windows.MathEditor.Document
         }
 
         public Msqrt(MathBase body) : base(body)
+        {
+        }
+
+        public Msqrt(List<MathBase> body) : this(new Mrow(body))
         {
         }
 

@@ -18,6 +18,10 @@ namespace Sytazo.Windows.MathEditor.Document
             this.AddContents(new List<IMath>() { content });
         }
 
+        public Mtd(List<MathBase> contents) : this(new Mrow(contents))
+        {
+        }
+
         public override List<IMath> GetCaretAnchors()
         {
             return Contents.Where(c => c is ICaretAnchor).ToList();

@@ -213,6 +213,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         {
             // A copy: the given position may be kept by an undo record.
             SetPosition(position.GetNewPosition());
+            FixPosition();
             if (_mathArea.IsKeyboardFocused)
             {
                 Show();

@@ -136,5 +136,20 @@ namespace Sytazo.Windows.MathEditor.Tests
             Assert.Equal(text, MathHelper.Serializer(read));
             Assert.Equal("<", Escaper.StrFilter(((Mo) read.Contents[0].Contents[1]).Text));
         }
+
+        [Fact]
+        public void PlainMathMLGetsTheRowsThatTheCaretNeeds()
+        {
+            var operatorOnly = MathHelper.Deserializer("<math><mo>+</mo></math>");
+            Assert.IsType<Mo>(Assert.IsType<Mrow>(operatorOnly.Contents.Single()).Contents.Single());
+            var fraction = MathHelper.Deserializer("<math><mfrac><mn>1</mn><mn>2</mn></mfrac></math>");
+            Assert.IsType<Mfrac>(Assert.IsType<Mrow>(fraction.Contents.Single()).Contents.Single());
+
+            var root = MathHelper.Deserializer("<msqrt><mn>2</mn><mi>x</mi></msqrt>");
+            Assert.Equal(2, Assert.IsType<Mrow>(root.Contents.Single()).Contents.Count);
+            var cell = MathHelper.Deserializer("<mtd><mn>2</mn><mo>+</mo><mi>x</mi></mtd>");
+            Assert.Equal(3, Assert.IsType<Mrow>(cell.Contents.Single()).Contents.Count);
+            Assert.Same(cell, cell.Contents[0].Father);
+        }
     }
 }

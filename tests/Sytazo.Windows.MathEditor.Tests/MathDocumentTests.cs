@@ -98,7 +98,15 @@ namespace Sytazo.Windows.MathEditor.Tests
             var plus = new Mo("+");
             var inner = Row(new Mn("1"), new Mi("x"));
             _document.Insert(At(Row, -1), new List<IMath>() { plus, inner });
-            Assert.Null(_document.RemoveNestMrow(At(Row, 1)));
+            Assert.Null(_document.RemoveNestMrow(At(Row, 0)));
+
+            // Behind the row, as when the last line of a table is left: behind its last element.
+            var behind = At(Row, 1);
+            var flattening = _document.RemoveNestMrow(behind);
+            Assert.Equal(3, Row.Contents.Count);
+            Assert.Same(Row, behind.CurrentMathRow);
+            Assert.Equal(2, behind.CurrentIndex);
+            flattening.Undo();
 
             var position = At(inner, 0);
             var operation = _document.RemoveNestMrow(position);
