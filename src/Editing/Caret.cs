@@ -149,6 +149,11 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public void Show()
         {
+            if (!_mathArea.MathView.Context.IsEditable)
+            {
+                return;
+            }
+
             if (_mathArea.EditMode == EditMode.Select)
             {
                 // Placing the caret ends a selection; a double click's selection stands, and the

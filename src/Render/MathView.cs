@@ -122,9 +122,13 @@ namespace Sytazo.Windows.MathEditor.Render
             AddVisualChild(_vath);
         }
 
+        /// <summary>
+        /// Hidden elements (an accent or an arrow that its structure draws itself) take no hits. In
+        /// a row, above or below its elements, the element under the point is hit at its middle.
+        /// </summary>
         private static VathBase GetMathBaseAt(VathBase vath, Point point)
         {
-            foreach (var content in vath.Contents)
+            foreach (var content in vath.Contents.Where(content => content.Visibility == Visibility.Visible))
             {
                 var hit = GetMathBaseAt(content, point);
                 if (hit != null)
@@ -133,7 +137,13 @@ namespace Sytazo.Windows.MathEditor.Render
                 }
             }
 
-            return new Rect(vath.Location, vath.Size).Contains(point) ? vath : null;
+            if (!new Rect(vath.Location, vath.Size).Contains(point))
+            {
+                return null;
+            }
+
+            var under = vath is Vrow ? vath.Contents.FirstOrDefault(content => content.Location.X <= point.X && point.X < content.Location.X + content.Width) : null;
+            return under == null ? vath : GetMathBaseAt(under, new Point(point.X, under.Location.Y + under.Height / 2));
         }
     }
 }

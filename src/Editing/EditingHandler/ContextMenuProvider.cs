@@ -33,12 +33,14 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
         public ContextMenuProvider(MathArea mathArea)
         {
             this._mathArea = mathArea;
-            // Cut and copy are enabled only while there is a selection. Paste is always enabled.
+            // Cut and copy are enabled only while there is a selection, cut and paste only while
+            // the formula is editable.
             this._cutComment = new DelegateCommand(() => { ClipboardHandler.SendDataToClipboard(this.MathArea, true); },
-             () => this.MathArea.SelectionBox.IsSelection);
+             () => this.MathArea.SelectionBox.IsSelection && this.MathArea.MathView.Context.IsEditable);
             this._copyCommand = new DelegateCommand(() => { ClipboardHandler.SendDataToClipboard(this.MathArea, false); },
               () => this.MathArea.SelectionBox.IsSelection);
-            this._pasteCommand = new DelegateCommand(() => { ClipboardHandler.GetDataFromClipboard(this.MathArea); });
+            this._pasteCommand = new DelegateCommand(() => { ClipboardHandler.GetDataFromClipboard(this.MathArea); },
+             () => this.MathArea.MathView.Context.IsEditable);
         }
     }
 }
