@@ -1197,7 +1197,11 @@ namespace Sytazo.Windows.MathEditor.Editing
             var mAttribute = new Amstyle(MAttributeString.MathColor, ((SolidColorBrush) foreground).Color.ToString());
             var contents = selectedMathItemsInfo.SelectedTreeNodes;
             // 修改公式颜色
-            SetMathForeground(contents, mAttribute);
+            using (var transaction = UndoRedo.BeginTransaction())
+            {
+                SetMathForeground(contents, mAttribute);
+                transaction.Commit();
+            }
             //更新公式显示
             MathView.InvalidateMeasure();
         }
@@ -1210,7 +1214,11 @@ namespace Sytazo.Windows.MathEditor.Editing
             // MathColor = "" ,设置这个属性为空，是为了恢复默认的MathColor颜色。
             var mAttribute = new Amstyle(MAttributeString.MathColor, string.Empty);
             var contents = Document.Math.Contents;
-            SetMathForeground(contents, mAttribute);
+            using (var transaction = UndoRedo.BeginTransaction())
+            {
+                SetMathForeground(contents, mAttribute);
+                transaction.Commit();
+            }
             //更新公式显示
             MathView.InvalidateMeasure();
         }
@@ -1234,7 +1242,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 if (!string.IsNullOrEmpty(attribute.Value))
                 {
                     // This writes to UndoRedo directly, so color changes are recorded even when
-                    // IsUndoRedoEnable is false.
+                    // IsUndoRedoEnable is false; the callers' transaction makes them one step.
                     UndoRedo.Insert(new AddMathAttributeOperation(content, attribute));
                     content.AddMAttribute(attribute);
                 }

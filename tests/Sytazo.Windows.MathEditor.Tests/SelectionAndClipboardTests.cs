@@ -57,8 +57,8 @@ namespace Sytazo.Windows.MathEditor.Tests
             Assert.False(MultiMathSelectionCopyDataHelper.TryDeserializer(" ", out read));
 
             var number = new Mn("12");
-            Assert.True(InsertMathHandler.TryBuildTextFormAtomElement(number.Contents, out var text));
-            Assert.Equal("12", text);
+            Assert.True(InsertMathHandler.TryBuildTextFormAtomElement(new List<IMath>(number.Contents) { new Mo("<") }, out var text));
+            Assert.Equal("12<", text);
             Assert.False(InsertMathHandler.TryBuildTextFormAtomElement(new List<IMath>() { number }, out _));
         }
 

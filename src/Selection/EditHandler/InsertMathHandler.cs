@@ -5,6 +5,7 @@ using System.Linq;
 using Sytazo.Windows.MathEditor.Arithmetic;
 using Sytazo.Windows.MathEditor.Document;
 using Sytazo.Windows.MathEditor.Editing;
+using Sytazo.Windows.MathEditor.Utils;
 
 namespace Sytazo.Windows.MathEditor.Selection.EditHandler
 {
@@ -53,8 +54,8 @@ namespace Sytazo.Windows.MathEditor.Selection.EditHandler
             if (mathBases.All(m=>m is Matom))
             {
                 var sb = new StringBuilder();
-                // Each atom is added using its ToString value.
-                mathBases.ForEach(atom => sb.Append(atom));
+                // Each atom is added as the character it stands for, not in its escaped form.
+                mathBases.ForEach(atom => sb.Append(Escaper.StrFilter(atom.ToString())));
                 text = sb.ToString();
                 return true;
             }
