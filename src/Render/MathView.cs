@@ -142,7 +142,7 @@ namespace Sytazo.Windows.MathEditor.Render
                 return null;
             }
 
-            var under = vath is Vrow ? vath.Contents.FirstOrDefault(content => content.Location.X <= point.X && point.X < content.Location.X + content.Width) : null;
+            var under = vath is Vrow ? vath.Contents.FirstOrDefault(content => content.Location.X <= point.X && point.X <= content.Location.X + content.Width) : null;
             return under == null ? vath : GetMathBaseAt(under, new Point(point.X, under.Location.Y + under.Height / 2));
         }
     }
