@@ -195,7 +195,8 @@ namespace Sytazo.Windows.MathEditor.Document
             var sons = row.RemoveCaretAnchor();
             position.CurrentMathRow = father;
             position.CurrentIndex += index;
-            return new EditCaretAnchorOperation(row, sons, true);
+            // An empty row has no sons to find its place by: its undo puts it back at its index.
+            return sons.Any() ? new EditCaretAnchorOperation(row, sons, true) : new MoveEmptyISplitMergeOperation(row, index);
         }
 
         private static void Settle(MathPosition position)

@@ -119,6 +119,18 @@ namespace Sytazo.Windows.MathEditor.Tests
             Assert.Equal(new IMath[] { plus, inner }, Row.Contents);
             Assert.Equal(2, inner.Contents.Count);
             Assert.Same(inner, inner.Contents[0].Father);
+
+            // An empty row, as two lines leave when they merge, goes back to its place.
+            var empty = new Mrow();
+            _document.Insert(At(Row, 0), empty);
+            var emptyPosition = At(empty, -1);
+            var removal = _document.RemoveNestMrow(emptyPosition);
+            Assert.Equal(new IMath[] { plus, inner }, Row.Contents);
+            Assert.Equal(0, emptyPosition.CurrentIndex);
+            removal.Undo();
+            Assert.Equal(new IMath[] { plus, empty, inner }, Row.Contents);
+            removal.Redo();
+            Assert.Equal(new IMath[] { plus, inner }, Row.Contents);
         }
 
         [Fact]
