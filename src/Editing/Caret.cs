@@ -149,20 +149,20 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public void Show()
         {
-            if (!_mathArea.MathView.Context.IsEditable)
-            {
-                return;
-            }
-
             if (_mathArea.EditMode == EditMode.Select)
             {
-                // Placing the caret ends a selection; a double click's selection stands, and the
-                // caret stays hidden.
+                // Placing the caret ends a selection, editable or not; a double click's selection
+                // stands, and the caret stays hidden.
                 _mathArea.ChangeEditMode(EditMode.Insert);
                 if (_mathArea.EditMode == EditMode.Select)
                 {
                     return;
                 }
+            }
+
+            if (!_mathArea.MathView.Context.IsEditable)
+            {
+                return;
             }
 
             _isShown = true;

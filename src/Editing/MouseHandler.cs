@@ -132,7 +132,8 @@ namespace Sytazo.Windows.MathEditor.Editing
                 }
                 else
                 {
-                    this.mathArea.SelectionBox.UnselectMathItems();
+                    // Nothing between the press and here: the selection ends, and the caret shows at the press.
+                    this.mathArea.Caret.Show();
                 }
             }
         }

@@ -216,7 +216,12 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         private void Context_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            UnselectMathItems();
+            // The box goes with the selection; the caret shows again where it stands.
+            _mathArea.ChangeEditMode(EditMode.Insert);
+            if (_mathArea.IsKeyboardFocused)
+            {
+                _mathArea.Caret.Show();
+            }
         }
 
         private Rect GetSelectionRect(IList<VathBase> vathBases)
