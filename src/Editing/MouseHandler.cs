@@ -80,7 +80,8 @@ namespace Sytazo.Windows.MathEditor.Editing
             this.mathArea.Caret.Show();
 
             // 选择操作状态初始化
-            this._selectionEnabled = true;
+            // The second press of a double click starts no drag, so the double click's selection stands.
+            this._selectionEnabled = e.ClickCount == 1;
             this._startPoint = point;
             // Capture keeps MouseMove arriving when dragging outside the control.
             this.mathArea.CaptureMouse();
