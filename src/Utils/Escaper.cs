@@ -14,47 +14,18 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <returns></returns>
         public static string XmlFilter(this string text)
         {
-            // Matches whole strings only; a longer string containing these characters is returned
-            // unchanged.
-            if (text == "<")
-            {
-                text = "&lt;";
-            }
-
-            if (text == ">")
-            {
-                text = "&gt;";
-            }
-
-            if (text == "&")
-            {
-                text = "&amp;";
-            }
-
-            return text;
+            // Every occurrence is escaped, the ampersands first so the entities added here stay as
+            // they are.
+            return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
         /// <summary>
-        /// Inverse of XmlFilter for exactly the three entity strings; anything else passes through.
+        /// Inverse of XmlFilter: the three entities go back to their characters, the ampersands
+        /// last; anything else passes through.
         /// </summary>
         public static string StrFilter(this string text)
         {
-            if (text == "&lt;")
-            {
-                text = "<";
-            }
-
-            if (text == "&gt;")
-            {
-                text = ">";
-            }
-
-            if (text == "&amp;")
-            {
-                text = "&";
-            }
-
-            return text;
+            return text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&");
         }
 
         public static bool IsValid(string text)

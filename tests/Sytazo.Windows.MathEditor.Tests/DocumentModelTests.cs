@@ -135,6 +135,13 @@ namespace Sytazo.Windows.MathEditor.Tests
             Assert.IsType<Math>(read);
             Assert.Equal(text, MathHelper.Serializer(read));
             Assert.Equal("<", Escaper.StrFilter(((Mo) read.Contents[0].Contents[1]).Text));
+
+            // An operator of several characters keeps its markup characters escaped.
+            var operators = MathHelper.Serializer(MathHelper.Deserializer("<math><mo>&lt;=</mo><mo>&amp;&amp;</mo></math>"));
+            Assert.Contains("<mo>&lt;=</mo><mo>&amp;&amp;</mo>", operators);
+            var operatorsRead = MathHelper.Deserializer(operators);
+            Assert.Equal(operators, MathHelper.Serializer(operatorsRead));
+            Assert.Equal("<=", Escaper.StrFilter(((Mo) operatorsRead.Contents[0].Contents[0]).Text));
         }
 
         [Fact]
