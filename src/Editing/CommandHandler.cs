@@ -489,7 +489,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         {
             MathArea area = GetMathArea(mathArea);
             // The insert and the caret move share one transaction, so one Undo reverts both.
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 InputInner(area, math);
                 // GetCaretAnchors is read after input, so the anchors belong to the element now
@@ -506,7 +506,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void InputMsubsupAndUpdateCaretOnSup(MathArea mathArea, Msubsup math)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 InputInner(area, math);
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = math.GetCaretAnchors().Last() }));
@@ -546,7 +546,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void LogCommand(MathArea mathArea)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 MLog log = new MLog();
                 // The Mi must be inserted before the MLog so that it sits to the left of it in the
@@ -565,7 +565,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void PowerCommand(MathArea mathArea)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 var msuper = new Msup();
                 msuper.AddMAttribute(new Amstyle(MAttributeString.MaxSize, MAttributeString.NoMathSpace));
@@ -582,7 +582,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void ExponentCommand(MathArea mathArea)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 var msuper = new Msup(new Mrow(), new Mi("x"));
                 msuper.AddMAttribute(new Amstyle(MAttributeString.MaxSize, MAttributeString.NoMathSpace));
@@ -638,7 +638,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void NxDividYCommand(MathArea mathArea)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 MathBase rowUp = new Mrow();
                 // Both go in one PerformInput call, which keeps the row directly before the
@@ -709,7 +709,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void SingleSymbolOperation(MathArea mathArea, IMath math, MathPosition prePosition)
         {
             MathArea area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 mathArea.PerformDelete(System.Windows.Documents.LogicalDirection.Backward, true);
                 InputInner(mathArea, math);
@@ -867,7 +867,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         void CompletementSetCommand(MathArea mathArea)
         {
             var area = GetMathArea(mathArea);
-            using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
+            using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 MLog log = new MLog();
                 InputInner(area, new Mi(OperatorSymbols.CompletementSet));
