@@ -18,19 +18,28 @@ namespace Sytazo.Windows.MathEditor.Utils
         private Brush _foreground = Brushes.Black;
         private MathTextFormatter _formatter = MathTextFormatter.DefaultFormatter;
 
+        /// <summary>
+        /// The formatter is listened to weakly: the shared default one must keep no context alive,
+        /// and every render node makes a context of its own.
+        /// </summary>
+        public MathContext()
+        {
+            PropertyChangedEventManager.AddHandler(_formatter, HandleFormatterPropertyChanged, string.Empty);
+        }
+
         public MathTextFormatter Formatter
         {
             get => _formatter;
             set
             {
-                // A null value throws on the unsubscribe below after the field is already set.
+                // The old formatter is let go first, which also keeps a single subscription when
+                // the same formatter is assigned twice. A null value fails on the subscribe below,
+                // after the field is already set.
+                PropertyChangedEventManager.RemoveHandler(_formatter, HandleFormatterPropertyChanged, string.Empty);
                 _formatter = value;
                 OnPropertyChanged();
 
-                // Removing before adding keeps a single subscription when the same formatter is
-                // assigned twice.
-                _formatter.PropertyChanged -= HandleFormatterPropertyChanged;
-                _formatter.PropertyChanged += HandleFormatterPropertyChanged;
+                PropertyChangedEventManager.AddHandler(_formatter, HandleFormatterPropertyChanged, string.Empty);
             }
         }
 
