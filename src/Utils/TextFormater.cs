@@ -57,7 +57,7 @@ namespace Sytazo.Windows.MathEditor.Utils
 
             switch (type)
             {
-                case ContentType.Symbol:
+                case ContentType.Number:
                 case ContentType.Operator:
                 case ContentType.Alphabet:
                 case ContentType.GreekAlphabet:
@@ -73,9 +73,9 @@ namespace Sytazo.Windows.MathEditor.Utils
                         3 => 0.58 * size,
                         _ => 0.42 * size
                     };
-                // Numbers are 1.5 times the other kinds at each level. With a default size of 20,
-                // level 2 gives 22.5 instead of 15.
-                case ContentType.Number:
+                // Symbols are 1.5 times the other kinds at each level, as MathTextFormatter draws
+                // them. With a default size of 20, level 2 gives 22.5 instead of 15.
+                case ContentType.Symbol:
                     return level switch
                     {
                         0 => throw new ArgumentOutOfRangeException(nameof(level), level, null),
