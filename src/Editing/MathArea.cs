@@ -1241,14 +1241,14 @@ namespace Sytazo.Windows.MathEditor.Editing
                 // from nodes that have it.
                 if (!string.IsNullOrEmpty(attribute.Value))
                 {
-                    // This writes to UndoRedo directly, so color changes are recorded even when
-                    // IsUndoRedoEnable is false; the callers' transaction makes them one step.
-                    UndoRedo.Insert(new AddMathAttributeOperation(content, attribute));
+                    // Recorded only while IsUndoRedoEnable is true; the callers' transaction makes
+                    // them one step.
+                    InsertOperation(new AddMathAttributeOperation(content, attribute));
                     content.AddMAttribute(attribute);
                 }
                 else if (content.ContainMAttribute(MAttributeString.MathColor))
                 {
-                    UndoRedo.Insert(new RemoveMathAttributeOperation(content, attribute));
+                    InsertOperation(new RemoveMathAttributeOperation(content, attribute));
                     content.RemoveMAttribute(attribute);
                 }
 
