@@ -42,7 +42,17 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public void RefreshSelectionBox(MathArea mathArea)
         {
+            // The old layer and handlers go, so the box is drawn and told of changes once; a
+            // selection is drawn again on the new layer.
+            _mathArea.MathView.RemoveLayer(_selectionLayer);
+            _mathArea.LostFocus -= MathAreaOnLostFocus;
+            _mathArea.Document!.DocumentChanged -= Document_DocumentChanged;
+            _mathArea.MathView.Context.PropertyChanged -= Context_PropertyChanged;
             Init(mathArea);
+            if (IsSelection && TryGetSelectedMathItems(_leftPosition, _rightPosition, out var selectedItems))
+            {
+                SelectMathItems(selectedItems);
+            }
         }
 
         private void Init(MathArea mathArea)

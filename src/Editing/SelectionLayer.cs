@@ -60,7 +60,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         {
             // Skipping the redraw when already hidden avoids an extra render pass on every caret
             // move that has no selection.
-            if (!this.IsVisible)
+            if (this.Visibility != Visibility.Visible)
             {
                 return;
             }

@@ -62,6 +62,13 @@ namespace Sytazo.Windows.MathEditor.Render
             InvalidateMeasure();
         }
 
+        public void RemoveLayer(Layer layer)
+        {
+            _layers.Remove(layer);
+            RemoveVisualChild(layer);
+            InvalidateMeasure();
+        }
+
         /// <summary>
         /// The deepest render element whose box holds the point, in the coordinates of this view;
         /// null when the point is off the formula.

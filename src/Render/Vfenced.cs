@@ -543,7 +543,6 @@ public class Vfenced : VathBase
             new Point(left + 15.53, 2 * distance + 69.8),
             new Point(left + 16.32, 2 * distance + 70.22),
             new Point(left + 17.43, 2 * distance + 70.59),
-            new Point(left + 17.43, 2 * distance + 70.59),
             new Point(left + 18.84, 2 * distance + 70.91)
         };
 
