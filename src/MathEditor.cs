@@ -69,7 +69,7 @@ namespace Sytazo.Windows.MathEditor
             set
             {
                 // Skips the MathArea call when nothing changed; the field starts as the enum
-                // default, not the Underline mode MathArea is built with.
+                // default, Underline, the mode MathArea is built with.
                 if (_caretMode == value) return;
                 _caretMode = value;
                 MathArea.ChangeCaretMode(_caretMode);
