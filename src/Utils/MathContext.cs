@@ -38,7 +38,6 @@ namespace Sytazo.Windows.MathEditor.Utils
                 PropertyChangedEventManager.RemoveHandler(_formatter, HandleFormatterPropertyChanged, string.Empty);
                 _formatter = value;
                 OnPropertyChanged();
-
                 PropertyChangedEventManager.AddHandler(_formatter, HandleFormatterPropertyChanged, string.Empty);
             }
         }
