@@ -218,10 +218,8 @@ namespace Sytazo.Windows.MathEditor.Editing
                 }
 
                 // 一个个的转换并插入
-                var texts = text;
-                foreach (var t in texts)
+                foreach (var item in text)
                 {
-                    var item = t;
                     // 不支持的字符，过滤掉
                     if (!Escaper.IsValid(item))
                     {
@@ -298,7 +296,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             var secondPosition = Caret.Position.GetNewPosition();
 
             // 设置撤销回退
-            Action redo = () =>
+            Action undo = () =>
             {
                 Caret.Position.SetNewPosition(secondPosition);
                 // 按插入数量逐个删除
@@ -309,7 +307,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                     Document.Remove(Caret.Position);
                 }
             };
-            Action undo = () =>
+            Action redo = () =>
             {
                 Caret.Position.SetNewPosition(firstPosition);
                 Document.Insert(Caret.Position, maths);
@@ -323,7 +321,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 transaction = UndoRedo.BeginTransaction();
             }
 
-            InsertOperation(new EditOperation(redo, undo));
+            InsertOperation(new EditOperation(undo, redo));
             #endregion
 
             #region Base\Script修正
@@ -389,7 +387,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 MergeMatom(preIndex, preCount, postIndex, postCount, grandFather, preMath, postMath);
 
                 // 设置撤销回退
-                Action undo1 = () =>
+                Action undoSplit = () =>
                 {
                     if (preMath is ISplitMerge preMergeMath && !preMath.IsContentsEmpty())
                     {
@@ -400,20 +398,20 @@ namespace Sytazo.Windows.MathEditor.Editing
                         postMergeMath.RemoveCaretAnchor();
                     }
                 };
-                Action undo2 = () => { MergeMatom(preIndex, preCount, postIndex, postCount, grandFather, preMath, postMath); };
-                InsertOperation(new EditOperation(undo1, undo2));
+                Action redoSplit = () => { MergeMatom(preIndex, preCount, postIndex, postCount, grandFather, preMath, postMath); };
+                InsertOperation(new EditOperation(undoSplit, redoSplit));
             }
             #endregion
             #region Mrow合并
             // This is the last inserted item that is not an empty split-merge. Last throws
             // InvalidOperationException when every inserted item is one.
-            var insertSplitMerge = maths.Last(m => !(m is ISplitMerge) || !m.IsContentsEmpty());
+            var lastInserted = maths.Last(m => !(m is ISplitMerge) || !m.IsContentsEmpty());
 
-            var index1 = insertSplitMerge.Father.Contents.IndexOf(insertSplitMerge);
+            var lastInsertedIndex = lastInserted.Father.Contents.IndexOf(lastInserted);
             var caretPosition = new MathPosition()
             {
-                CurrentMathRow = insertSplitMerge.Father,
-                CurrentIndex = index1
+                CurrentMathRow = lastInserted.Father,
+                CurrentIndex = lastInsertedIndex
             };
 
             MergeContents(maths.First().Father, caretPosition);
@@ -488,7 +486,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             }
 
             // 尝试合并
-            var index1 = caretPosition.CurrentMathRow is ISplitMerge 
+            var indexFromEnd = caretPosition.CurrentMathRow is ISplitMerge 
                 ? caretPosition.CurrentMathRow.Contents.Count - 1 - caretPosition.CurrentIndex
                 : 0;
 
@@ -513,12 +511,12 @@ namespace Sytazo.Windows.MathEditor.Editing
                 if (!isFixedCaret && container == caretAnchor)
                 {
                     Caret.Position.CurrentMathRow = container;
-                    Caret.Position.CurrentIndex = container.Contents.Count - 1 - index1;
+                    Caret.Position.CurrentIndex = container.Contents.Count - 1 - indexFromEnd;
                     isFixedCaret = true;
                 }
 
                 // 合并
-                var meragedElements = toMergeContainer.Contents.ToList();
+                var mergedElements = toMergeContainer.Contents.ToList();
                 if (!container.Merge(toMergeContainer))
                 {
                     // 不可合并的情况
@@ -526,7 +524,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                     continue;
                 }
                 // 加入撤销操作栈
-                InsertOperation(new MergeOperation(container, toMergeContainer, meragedElements));
+                InsertOperation(new MergeOperation(container, toMergeContainer, mergedElements));
                 // 修改光标位置
                 if (isFixedCaret)
                 {
@@ -540,7 +538,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 {
                     isFixedCaret = true;
                     Caret.Position.CurrentMathRow = container;
-                    Caret.Position.CurrentIndex = container.Contents.Count - 1 - index1;
+                    Caret.Position.CurrentIndex = container.Contents.Count - 1 - indexFromEnd;
                     continue;
                 }
 
@@ -578,7 +576,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         private void MergeMatom(int preIndex, int preCount, int postIndex, int postCount, IMath grandFather,
             IMath preMath, IMath postMath)
         {
-            // Both holders are emptied first because undo2 calls this method again with the same
+            // Both holders are emptied first because redoSplit calls this method again with the same
             // preMath and postMath.
             preMath.Contents.Clear();
             postMath.Contents.Clear();
@@ -781,11 +779,11 @@ namespace Sytazo.Windows.MathEditor.Editing
             var oldPosition = Caret.Position.GetNewPosition();
 
             // 先自定义位置，不可调用SetCaretInMtable，会把修改相关操作记录到栈里，插入的撤销操作会报异常
-            var yesterday = tableElement.Father;
-            var index = yesterday.Contents.IndexOf(tableElement);
+            var father = tableElement.Father;
+            var index = father.Contents.IndexOf(tableElement);
             var mathPosition = new MathPosition()
             {
-                CurrentMathRow = yesterday,
+                CurrentMathRow = father,
                 CurrentIndex = index
             };
 
@@ -795,10 +793,10 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             // 删除当前元素。[Ms]
             var mathRemove = Document.Remove(Caret.Position);
-            var Newposition = Caret.Position.GetNewPosition();
+            var newPosition = Caret.Position.GetNewPosition();
 
-            InsertOperation(new RemoveMathOperation(Document, Caret, mathRemove, mathPosition, Newposition));
-            return yesterday;
+            InsertOperation(new RemoveMathOperation(Document, Caret, mathRemove, mathPosition, newPosition));
+            return father;
         }
 
         /// <summary>
@@ -830,12 +828,12 @@ namespace Sytazo.Windows.MathEditor.Editing
             }
 
             var mtd = mtr.Contents[0];
-            var position = mtable.Father;
-            var index = position.Contents.IndexOf(mtable);
+            var father = mtable.Father;
+            var index = father.Contents.IndexOf(mtable);
             var oldPosition = Caret.Position.GetNewPosition();
             var newPosition = new MathPosition()
             {
-                CurrentMathRow = position,
+                CurrentMathRow = father,
                 CurrentIndex = index
             };
 
@@ -888,15 +886,15 @@ namespace Sytazo.Windows.MathEditor.Editing
                 throw new ArgumentException("目标元素没有内容");
             }
 
-            var mfrac = new MathPosition()
+            var newPosition = new MathPosition()
             {
                 CurrentMathRow = caretAnchor,
                 CurrentIndex = head ? -1 : caretAnchor.Contents.Count - 1
             };
             var oldPosition = Caret.Position.GetNewPosition();
-            InsertOperation(new CaretOperation(this, oldPosition, mfrac));
-            Caret.SetPosition(mfrac);
-            return mfrac;
+            InsertOperation(new CaretOperation(this, oldPosition, newPosition));
+            Caret.SetPosition(newPosition);
+            return newPosition;
         }
 
         /// <summary>
@@ -908,11 +906,11 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             var fromIndexPosition = Caret.Position.GetNewPosition();
 
-            var yesterday = math.Father;
-            var index = yesterday.Contents.IndexOf(math);
+            var father = math.Father;
+            var index = father.Contents.IndexOf(math);
             var mathPosition = new MathPosition()
             {
-                CurrentMathRow = yesterday,
+                CurrentMathRow = father,
                 CurrentIndex = index
             };
 
@@ -936,7 +934,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             var mtable = new Mtable(mtr);
 
             // 记录联机操作
-            InsertOperation(new InsertMtableOperation(yesterday, mtd, new List<IMath> {mathRemove}));
+            InsertOperation(new InsertMtableOperation(father, mtd, new List<IMath> {mathRemove}));
 
             // The one-cell table goes where the removed item was. A new empty row is then added
             // under it.
@@ -961,13 +959,13 @@ namespace Sytazo.Windows.MathEditor.Editing
             var fromIndexPosition = Caret.Position.GetNewPosition();
 
             // 定位到所处位置
-            var yesterday = mtr.Father;
-            var index = yesterday.Contents.IndexOf(mtr);
+            var father = mtr.Father;
+            var index = father.Contents.IndexOf(mtr);
             var mtd = new Mtd();
             var afterMtr = new Mtr(mtd);
             var mathPosition = new MathPosition()
             {
-                CurrentMathRow = yesterday,
+                CurrentMathRow = father,
                 CurrentIndex = index
             };
             // The caret sits on the given row, so the new row is inserted right after it.
@@ -986,13 +984,10 @@ namespace Sytazo.Windows.MathEditor.Editing
             #region 设置光标在mtr下
             // The caret goes before the first item of the row inside the new cell, which starts
             // empty.
-            var mrAfter = mtd.Contents[0];
-            var mthIndex = -1;
-
             var afterMathPosition = new MathPosition()
             {
-                CurrentMathRow = mrAfter,
-                CurrentIndex = mthIndex
+                CurrentMathRow = mtd.Contents[0],
+                CurrentIndex = -1
             };
 
             InsertOperation(new CaretOperation(this, afterPosition, afterMathPosition));
