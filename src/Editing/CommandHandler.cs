@@ -30,7 +30,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             MathStructureCommandsInit();
             MathSetCommandsInit();
             MathSymbolsCommandsInit();
-            MathLatterCommandsInit();
+            MathLetterCommandsInit();
             MathChemicalCommandsInit();
             MathLogicalCommandsInit();
             MathAlgebraCommandsInit();
@@ -111,8 +111,6 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             Commands.ApproximatelyEqualCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.ApproximatelyEqual));
 
-            Commands.IdenticallyEqualCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.IdenticallyEqual));
-
             Commands.MuchLessThanCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.MuchLessThan));
 
             Commands.MuchGreaterThanCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.MuchGreaterThan));
@@ -173,7 +171,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             Commands.ExponentCommand = new DelegateCommand<MathArea>(ExponentCommand);
 
-            Commands.NxDivideYCommand = new DelegateCommand<MathArea>(NxDividYCommand);
+            Commands.NxDivideYCommand = new DelegateCommand<MathArea>(NxDivideYCommand);
 
             // Both rows start empty. With first = true, the caret goes to the first anchor.
             Commands.MoverCommand = new DelegateCommand<MathArea>(area => InputInnerAndUpdateCaret(area, new Mover(new Mrow(), new Mrow()), true));
@@ -191,9 +189,9 @@ namespace Sytazo.Windows.MathEditor.Editing
             // close attribute. The caret goes into the first cell.
             Commands.EquationSetCommand = new DelegateCommand<MathArea>(area =>
             {
-                Mfenced matrics = new Mfenced(new Mtable(new Mtr(new Mtd()), new Mtr(new Mtd())));
-                matrics.AddMAttribute(new Amstyle(MAttributeString.Open, "{"));
-                InputEquationSetAndUpdateCaret(area, matrics);
+                Mfenced equationSet = new Mfenced(new Mtable(new Mtr(new Mtd()), new Mtr(new Mtd())));
+                equationSet.AddMAttribute(new Amstyle(MAttributeString.Open, "{"));
+                InputEquationSetAndUpdateCaret(area, equationSet);
             });
         }
         #endregion
@@ -209,7 +207,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             Commands.IncludeCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.IncludeCommand));
 
-            Commands.NotIncludeCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.NotIncludeComand));
+            Commands.NotIncludeCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.NotIncludeCommand));
 
             Commands.UnionCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.UnionCommand));
 
@@ -237,7 +235,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             // moved into it.
             Commands.CapitalPiCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, new Munderover(new Mo(OperatorSymbols.CapitalPi), new Mrow(new Mi("n")), new Mrow(new List<MathBase>() { new Mi("i"), new Mo("="), new Mn("1") }))));
 
-            Commands.CompletementSetCommand = new DelegateCommand<MathArea>(CompletementSetCommand);
+            Commands.CompletementSetCommand = new DelegateCommand<MathArea>(ComplementSetCommand);
         }
         #endregion
 
@@ -256,13 +254,13 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             Commands.DoubleHeadArrorSymbolCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, new Mtext("↔")));
 
-            Commands.RightHollowArrorSymbolCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.RightHollowArror));
+            Commands.RightHollowArrorSymbolCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.RightHollowArrow));
 
-            Commands.DoubleHeadHollowArrorSymbolCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.DoubleHeadHollowArror));
+            Commands.DoubleHeadHollowArrorSymbolCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.DoubleHeadHollowArrow));
 
-            Commands.RightArrowCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.ArrowRight));
+            Commands.RightArrowCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.ArrowRight));
 
-            Commands.LeftArrowCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.ArrowLeft));
+            Commands.LeftArrowCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.ArrowLeft));
 
             Commands.VerticalCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.VerticalCommand));
 
@@ -295,8 +293,8 @@ namespace Sytazo.Windows.MathEditor.Editing
         }
         #endregion
 
-        #region MathLatterCommandsInit
-        void MathLatterCommandsInit()
+        #region MathLetterCommandsInit
+        void MathLetterCommandsInit()
         {
             Commands.PiCommand = new DelegateCommand<MathArea>(area => InputInnerTransaction(area, OperatorSymbols.PiCommand));
 
@@ -366,17 +364,17 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         void MathChemicalCommandsInit()
         {
-            Commands.UnderOverEqualCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.Equal));
+            Commands.UnderOverEqualCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.Equal));
 
-            Commands.RightOverLeftCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.RightOverLeft));
+            Commands.RightOverLeftCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.RightOverLeft));
 
             // Heat over: the "△" is the upper row and the lower row is created empty. The caret
             // goes to the lower row (index 2).
-            Commands.HeatOverEqualCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.Equal, new Mtext("△")));
+            Commands.HeatOverEqualCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.Equal, new Mtext("△")));
 
             // Heat under: the "△" is the lower row and the upper row is created empty. The caret
             // goes to the upper row (index 1).
-            Commands.HeatUnderEqualCommand = new DelegateCommand<MathArea>(area => InputMunovAndUpdateCaret(area, OperatorSymbols.Equal, null, new Mtext("△")));
+            Commands.HeatUnderEqualCommand = new DelegateCommand<MathArea>(area => InputMunderoverAndUpdateCaret(area, OperatorSymbols.Equal, null, new Mtext("△")));
         }
         #endregion
 
@@ -495,7 +493,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 // GetCaretAnchors is read after input, so the anchors belong to the element now
                 // placed in the document.
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = math.GetCaretAnchors().First() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -510,7 +508,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             {
                 InputInner(area, math);
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = math.GetCaretAnchors().Last() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -555,7 +553,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 InputInner(area, log);
 
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = log.GetCaretAnchors().First() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -571,7 +569,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 msuper.AddMAttribute(new Amstyle(MAttributeString.MaxSize, MAttributeString.NoMathSpace));
                 InputInner(area, msuper);
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = msuper.GetCaretAnchors().Last() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -587,7 +585,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 var msuper = new Msup(new Mrow(), new Mi("x"));
                 msuper.AddMAttribute(new Amstyle(MAttributeString.MaxSize, MAttributeString.NoMathSpace));
                 InputInner(area, msuper);
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -627,7 +625,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 // Father is read only after input, because it is assigned when the element is
                 // inserted.
                 transaction.Insert(SetPosition(mathArea, new MathPosition() { CurrentMathRow = beforeCaret.Last().Father, CurrentIndex = beforeCaret.Last().Father.Contents.IndexOf(beforeCaret.Last()) }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -635,17 +633,17 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// Inserts an empty Mrow ahead of a new Mfrac and puts the caret in that row, so a leading
         /// coefficient can be typed before the fraction.
         /// </summary>
-        void NxDividYCommand(MathArea mathArea)
+        void NxDivideYCommand(MathArea mathArea)
         {
             MathArea area = GetMathArea(mathArea);
             using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
-                MathBase rowUp = new Mrow();
+                MathBase coefficientRow = new Mrow();
                 // Both go in one PerformInput call, which keeps the row directly before the
                 // fraction.
-                InputInner(area, new List<IMath>() { rowUp, new Mfrac() });
-                transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = rowUp }));
-                area.CommitOperationTranscation(transaction);
+                InputInner(area, new List<IMath>() { coefficientRow, new Mfrac() });
+                transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = coefficientRow }));
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -717,7 +715,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 // The caret operation pairs the position from before the toggle with the position
                 // after insertion.
                 transaction.Insert(new CaretOperation(mathArea, prePosition, afterPosition));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -751,7 +749,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 InputInner(area, maths);
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -803,7 +801,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 InputInner(area, math);
                 transaction
                     .Insert(first ? SetPosition(area, new MathPosition() { CurrentMathRow = math.GetCaretAnchors().First() }) : SetPosition(area, new MathPosition() { CurrentMathRow = math.GetCaretAnchors().Last() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -819,7 +817,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 InputInner(area, math);
                 var mtd = math.Contents[0].Contents[0];
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = mtd.GetCaretAnchors().First() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 
@@ -828,19 +826,19 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// is given, both start empty and the caret goes to index 1. A given upper row with no
         /// lower row sends the caret to index 2.
         /// </summary>
-        void InputMunovAndUpdateCaret(MathArea mathArea, string operation, MathBase up = null, MathBase dn = null)
+        void InputMunderoverAndUpdateCaret(MathArea mathArea, string operation, MathBase upper = null, MathBase lower = null)
         {
             MathArea area = GetMathArea(mathArea);
-            bool unover = true;
-            if (dn == null)
+            bool caretInUpper = true;
+            if (lower == null)
             {
-                dn = new Mrow();
-                unover = false;
+                lower = new Mrow();
+                caretInUpper = false;
             }
-            if (up == null)
+            if (upper == null)
             {
-                up = new Mrow();
-                unover = true;
+                upper = new Mrow();
+                caretInUpper = true;
             }
             // Inserts nothing when the caret row already sits directly inside an Munderover, which
             // keeps these arrows from nesting.
@@ -848,13 +846,13 @@ namespace Sytazo.Windows.MathEditor.Editing
             {
                 using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
                 {
-                    var munover = new Munderover(new Mo(operation), up, dn);
-                    InputInner(area, munover);
+                    var munderover = new Munderover(new Mo(operation), upper, lower);
+                    InputInner(area, munderover);
                     // The row for the caret is chosen after insertion, using the element now in
                     // the document.
-                    var position = new MathPosition() { CurrentMathRow = munover.Contents[unover ? 1 : 2] };
+                    var position = new MathPosition() { CurrentMathRow = munderover.Contents[caretInUpper ? 1 : 2] };
                     transaction.Insert(SetPosition(area, position));
-                    area.CommitOperationTranscation(transaction);
+                    area.CommitOperationTransaction(transaction);
                 }
             }
             area.Focus();
@@ -864,16 +862,16 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// Puts the complement symbol as an Mi ahead of an MLog, mirroring LogCommand. The caret
         /// goes to the MLog's first anchor.
         /// </summary>
-        void CompletementSetCommand(MathArea mathArea)
+        void ComplementSetCommand(MathArea mathArea)
         {
             var area = GetMathArea(mathArea);
             using (IUndoRedoTransaction transaction = area.UndoRedo.BeginTransaction())
             {
                 MLog log = new MLog();
-                InputInner(area, new Mi(OperatorSymbols.CompletementSet));
+                InputInner(area, new Mi(OperatorSymbols.ComplementSet));
                 InputInner(area, log);
                 transaction.Insert(SetPosition(area, new MathPosition() { CurrentMathRow = log.GetCaretAnchors().First() }));
-                area.CommitOperationTranscation(transaction);
+                area.CommitOperationTransaction(transaction);
             }
         }
 

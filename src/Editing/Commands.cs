@@ -17,12 +17,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         public static ICommand PlusCommand { get; set; }
         public static ICommand MinusCommand { get; set; }
         public static ICommand TimesCommand { get; set; }
-        /// <summary>
-        /// This is the same ICommand type the other properties use; writing the namespace in full
-        /// does not change the type. The using directive at the top already makes the short name
-        /// resolve here.
-        /// </summary>
-        public static System.Windows.Input.ICommand DotMultiplyCommand { get; set; }
+        public static ICommand DotMultiplyCommand { get; set; }
         public static ICommand DivideCommand { get; set; }
         public static ICommand PlusMinusCommand { get; set; }
         /// <summary>

@@ -109,7 +109,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             using (IUndoRedoTransaction transaction = mathArea.UndoRedo.BeginTransaction())
             {
                 this.mathArea.AppendMtrLower(currentMtr);
-                this.mathArea.CommitOperationTranscation(transaction);
+                this.mathArea.CommitOperationTransaction(transaction);
                 mathArea.Focus();
             }
         }
@@ -126,7 +126,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 // 根据当前Math，驱动mRow自身指定位置动作
                 mathArea.InsertMtrAndAppendLower(validMath);
 
-                mathArea.CommitOperationTranscation(transaction);
+                mathArea.CommitOperationTransaction(transaction);
                 mathArea.Focus();
             }
         }
@@ -198,7 +198,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             this.mathArea.UndoRedo.Undo();
             this.mathArea.Document.UpdateCaret(this.mathArea.Caret.Position);
-            ((UIElement)this.mathArea.MathView).InvalidateMeasure();
+            this.mathArea.MathView.InvalidateMeasure();
             this.mathArea.Caret.RefreshCaretBrush();
             this.mathArea.Focus();
         }
@@ -209,7 +209,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             this.mathArea.UndoRedo.Redo();
             this.mathArea.Document.UpdateCaret(this.mathArea.Caret.Position);
-            ((UIElement)this.mathArea.MathView).InvalidateMeasure();
+            this.mathArea.MathView.InvalidateMeasure();
             this.mathArea.Caret.RefreshCaretBrush();
         }
 
@@ -250,16 +250,15 @@ namespace Sytazo.Windows.MathEditor.Editing
 
             MathPosition position = this.mathArea.Caret.Position;
 
-            MathPosition deletePosition = position;
-            int index = deletePosition.CurrentIndex;
-            IMath row = deletePosition.CurrentMathRow;
+            int index = position.CurrentIndex;
+            IMath row = position.CurrentMathRow;
 
             // Caret after the last element of its row: the delete is lifted to the enclosing
             // structure instead.
             if (index == row.Contents.Count - 1)
             {
                 // 处理Numerator、Denominator、SuperScript、SubScript数据
-                IMath currentMath = deletePosition.CurrentMathRow;
+                IMath currentMath = position.CurrentMathRow;
                 IMath parentMath = currentMath.Father;
                 // At the top-level formula row there is nothing to pull forward, so Delete does
                 // nothing.
@@ -276,7 +275,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                     using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
                     {
                         this.mathArea.PerformDeleteMtable(mtd);
-                        this.mathArea.CommitOperationTranscation(transaction);
+                        this.mathArea.CommitOperationTransaction(transaction);
                         this.mathArea.Focus();
                     }
 
@@ -309,14 +308,14 @@ namespace Sytazo.Windows.MathEditor.Editing
                     this.mathArea.Caret.SetPosition(mathBasePos);
                     transaction.Insert(new CaretOperation(this.mathArea, position, mathBasePos));
                     this.mathArea.PerformDelete(LogicalDirection.Forward, true);
-                    this.mathArea.CommitOperationTranscation(transaction);
+                    this.mathArea.CommitOperationTransaction(transaction);
                 }
 
                 this.mathArea.Focus();
                 return;
             }
 
-            IMath nextMath = deletePosition.CurrentMathRow.Contents[index + 1];
+            IMath nextMath = position.CurrentMathRow.Contents[index + 1];
             // A split/merge element next in line is entered: index -1 puts the caret before its
             // first child, so the forward delete removes that child.
             if (nextMath is ISplitMerge)
@@ -331,9 +330,9 @@ namespace Sytazo.Windows.MathEditor.Editing
                         CurrentIndex = index
                     };
                     this.mathArea.Caret.SetPosition(mathBasePos);
-                    transaction.Insert(new CaretOperation(this.mathArea, deletePosition, mathBasePos));
+                    transaction.Insert(new CaretOperation(this.mathArea, position, mathBasePos));
                     this.mathArea.PerformDelete(LogicalDirection.Forward, true);
-                    this.mathArea.CommitOperationTranscation(transaction);
+                    this.mathArea.CommitOperationTransaction(transaction);
                 }
             }
             else
@@ -341,7 +340,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 using (IUndoRedoTransaction transaction = this.mathArea.UndoRedo.BeginTransaction())
                 {
                     this.mathArea.PerformDelete(LogicalDirection.Forward, true);
-                    this.mathArea.CommitOperationTranscation(transaction);
+                    this.mathArea.CommitOperationTransaction(transaction);
                 }
             }
 
@@ -371,7 +370,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 this.mathArea.Caret.SetPosition(mathPosition);
                 transaction.Insert(new CaretOperation(this.mathArea, position, mathPosition));
                 this.mathArea.PerformDelete(LogicalDirection.Backward, true);
-                this.mathArea.CommitOperationTranscation(transaction);
+                this.mathArea.CommitOperationTransaction(transaction);
             }
             this.mathArea.Focus();
         }

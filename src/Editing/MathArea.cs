@@ -258,7 +258,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 }
                 // The commit happens only when undo is enabled. The using block disposes the
                 // transaction either way.
-                CommitOperationTranscation(transaction);
+                CommitOperationTransaction(transaction);
             }
         }
         
@@ -1053,7 +1053,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// 重做撤销已记录操作
         /// </summary>
         /// <param name="transaction"></param>
-        public void CommitOperationTranscation(IUndoRedoTransaction transaction)
+        public void CommitOperationTransaction(IUndoRedoTransaction transaction)
         {
             if (!IsUndoRedoEnable)
             {

@@ -33,7 +33,7 @@ namespace Sytazo.Windows.MathEditor.Editing
                 {
                     using IUndoRedoTransaction transaction = mathArea.UndoRedo.BeginTransaction();
                     mathArea.PerformDeleteMtable(mtd);
-                    mathArea.CommitOperationTranscation(transaction);
+                    mathArea.CommitOperationTransaction(transaction);
                     mathArea.Focus();
 
                     return null;

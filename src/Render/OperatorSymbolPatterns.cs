@@ -66,7 +66,7 @@ namespace Sytazo.Windows.MathEditor.Render
                                                                          OperatorSymbols.LetterY + 
                                                                          OperatorSymbols.Check +
                                                                          OperatorSymbols.DoubleIntegral +
-                                                                         OperatorSymbols.CompletementSet +
+                                                                         OperatorSymbols.ComplementSet +
                                                                          OperatorSymbols.ParallelAndEqual + "]";
         public static string CustomFontFamilyPattern => s_customFontFamilyPattern;
 

@@ -176,7 +176,7 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// 不包含，左右开口朝外
         /// </summary>
-        public static readonly string NotIncludeComand = "\uF0CB";
+        public static readonly string NotIncludeCommand = "\uF0CB";
         /// <summary>
         /// 点乘
         /// </summary>
@@ -256,15 +256,15 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// 双箭头
         /// </summary>
-        public static readonly string DoubleHeadArror = "\uF0AB";
+        public static readonly string DoubleHeadArrow = "\uF0AB";
         /// <summary>
         /// 空心箭头
         /// </summary>
-        public static readonly string RightHollowArror = "\uF0DE";
+        public static readonly string RightHollowArrow = "\uF0DE";
         /// <summary>
         /// 双向空心箭头
         /// </summary>
-        public static readonly string DoubleHeadHollowArror = "\uF0DB";
+        public static readonly string DoubleHeadHollowArrow = "\uF0DB";
         /// <summary>
         /// 存在符号
         /// </summary>
@@ -516,6 +516,6 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// 补集
         /// </summary>
-        public static readonly string CompletementSet = "∁";
+        public static readonly string ComplementSet = "∁";
     }
 }
