@@ -126,7 +126,7 @@ namespace Sytazo.Windows.MathEditor.Document
                     position.CurrentIndex += sons.Count;
                 }
 
-                var operation = new EditSingleSupOPeration(sons, box, true);
+                var operation = new EditSingleSupOperation(sons, box, true);
                 operation.Redo();
                 operations.Add(operation);
             }
@@ -163,7 +163,7 @@ namespace Sytazo.Windows.MathEditor.Document
                     position.CurrentIndex -= 1;
                 }
 
-                var operation = new EditSingleSupOPeration(new List<IMath>() { row.Contents[index - 1] }, box, false);
+                var operation = new EditSingleSupOperation(new List<IMath>() { row.Contents[index - 1] }, box, false);
                 operation.Redo();
                 operations.Add(operation);
             }

@@ -18,7 +18,7 @@ namespace Sytazo.Windows.MathEditor.Editing
     public class Caret
     {
         private readonly MathArea _mathArea;
-        private readonly CartLayer _cartLayer = new CartLayer();
+        private readonly CaretLayer _caretLayer = new CaretLayer();
         private readonly HighlightLayer _highlightLayer = new HighlightLayer();
         private CaretMode _caretMode;
         private MathPosition _position;
@@ -31,7 +31,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             _mathArea = mathArea;
             _caretMode = mode;
             _position = new MathPosition() { CurrentMathRow = MathHelper.ToICaretAnchorTree(mathArea.Document.Math).First() };
-            mathArea.MathView.InsertLayer(_cartLayer);
+            mathArea.MathView.InsertLayer(_caretLayer);
             mathArea.MathView.InsertLayer(_highlightLayer);
             mathArea.Document.DocumentChanged += Document_DocumentChanged;
             mathArea.MathView.Context.PropertyChanged += (sender, e) => RefreshCaretBrush();
@@ -178,13 +178,13 @@ namespace Sytazo.Windows.MathEditor.Editing
                 _highlightLayer.Hide();
             }
 
-            _cartLayer.Show(_shownLocationX, _shownCaretRect);
+            _caretLayer.Show(_shownLocationX, _shownCaretRect);
         }
 
         public void Hide()
         {
             _isShown = false;
-            _cartLayer.Hide();
+            _caretLayer.Hide();
             _highlightLayer.Hide();
         }
 
@@ -195,10 +195,10 @@ namespace Sytazo.Windows.MathEditor.Editing
         public void RefreshCaretBrush()
         {
             var mathColor = _position.CurrentMathRow.GetMAttributes().FirstOrDefault(a => a.Name == MAttributeString.MathColor);
-            _cartLayer.CaretBrush = string.IsNullOrEmpty(mathColor?.Value)
+            _caretLayer.CaretBrush = string.IsNullOrEmpty(mathColor?.Value)
                 ? _mathArea.MathView.Context.Foreground
                 : Media.BrushCreator.GetOrCreate(mathColor.Value);
-            _cartLayer.InvalidateVisual();
+            _caretLayer.InvalidateVisual();
         }
 
         /// <summary>

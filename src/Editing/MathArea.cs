@@ -851,7 +851,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             var removeElements = mtd.Contents.ToList();
             mtd.Contents.Clear();
 
-            InsertOperation(new RemoveMatbleOperation(mtable.Father, mtd, removeElements));
+            InsertOperation(new RemoveMtableOperation(mtable.Father, mtd, removeElements));
 
             // math填充到新单元格
             PerformInput(removeElements);
@@ -1024,7 +1024,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             if (content is Mrow)
             {
                 // The base gives its elements up; the undo gives them back with their Father.
-                var operation = new RemoveMatbleOperation(removeMath.Father, content, contents);
+                var operation = new RemoveMtableOperation(removeMath.Father, content, contents);
                 operation.Redo();
                 InsertOperation(operation);
             }

@@ -68,8 +68,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public static VathBase? GetVathBase2(IMath math, VathBase anyVathBase)
         {
-            var ef = new MathTreeProvider(anyVathBase, math);
-            return ef.FindVathBase(math);
+            return new MathTreeProvider(anyVathBase, math).FindVathBase(math);
         }
 
         /// <summary>
@@ -116,19 +115,19 @@ namespace Sytazo.Windows.MathEditor.Editing
                 head = head.Father;
             }
             var result = new List<IMath>();
-            var stack = new List<IMath> {head!};
-            while (stack.Count > 0)
+            var queue = new List<IMath> {head!};
+            while (queue.Count > 0)
             {
-                var top = stack[0];
-                result.Add(top);
-                stack.RemoveAt(0);
-                stack.AddRange(top.Contents);
+                var front = queue[0];
+                result.Add(front);
+                queue.RemoveAt(0);
+                queue.AddRange(front.Contents);
             }
             return result;
         }
 
         /// <summary>
-        /// 将一颗已经建好的MAthML树, 转化为一个List<ICaretAnchor>的List
+        /// 将一颗已经建好的MathML树, 转化为一个List<ICaretAnchor>的List
         /// </summary>
         /// <param name="item"></param>
         /// <returns></returns>
@@ -166,13 +165,13 @@ namespace Sytazo.Windows.MathEditor.Editing
                 head = head.Father;
             }
             var result = new List<VathBase>();
-            var stack = new List<VathBase> {head!};
-            while (stack.Count > 0)
+            var queue = new List<VathBase> {head!};
+            while (queue.Count > 0)
             {
-                var top = stack[0];
-                result.Add(top);
-                stack.RemoveAt(0);
-                stack.AddRange(top.Contents);
+                var front = queue[0];
+                result.Add(front);
+                queue.RemoveAt(0);
+                queue.AddRange(front.Contents);
             }
             return result;
         }
@@ -250,7 +249,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             var type = Type.GetType("Sytazo.Windows.MathEditor.Document." + tag);
             if (type == null)
             {
-                type = Type.GetType("Sytazo.Windows.MathEditor.Document.Mrow");
+                type = typeof(Mrow);
             }
 
             var count = root.Elements().Count();

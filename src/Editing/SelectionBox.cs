@@ -94,8 +94,8 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public bool TryGetSelectedMathItems(Point startPoint, Point endPoint, out IList<VathBase> selectedItems)
         {
-            var startSelection = GetCurrentMathPositionFormPoint(startPoint);
-            var endSelection = GetCurrentMathPositionFormPoint(endPoint);
+            var startSelection = GetCurrentMathPositionFromPoint(startPoint);
+            var endSelection = GetCurrentMathPositionFromPoint(endPoint);
             // The ends are ordered by X only, so dragging right to left still gives left ≤ right.
             if (startPoint.X <= endPoint.X)
             {
@@ -245,10 +245,9 @@ namespace Sytazo.Windows.MathEditor.Editing
             return new Rect(mathLeft, mathTop, mathRight - mathLeft, mathBottom - mathTop);
         }
 
-        public MathPosition GetCurrentMathPositionFormPoint(Point point)
+        public MathPosition GetCurrentMathPositionFromPoint(Point point)
         {
-            var hitTestResult = TryGetVathBaseFromPoint(point, out var hitVath, out var isLeft);
-            if (hitTestResult == false)
+            if (!TryGetVathBaseFromPoint(point, out var hitVath, out var isLeft))
             {
                 return null;
             }

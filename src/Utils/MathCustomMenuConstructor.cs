@@ -77,7 +77,7 @@ namespace Sytazo.Windows.MathEditor.Utils
             mathContextMenu.Items.Add(new MenuItem
             {
                 Header = Lang.Get("Lang.BoardEditContextMenu.Cut"),
-                Command = ContextMenuProvider.CutComment,
+                Command = ContextMenuProvider.CutCommand,
                 Style = FormulaContextMenuItemStyle,
                 InputGestureText = "Ctrl+X"
             });

@@ -6,7 +6,7 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
 {
     internal class ContextMenuProvider
     {
-        public ICommand CutComment => this._cutComment;
+        public ICommand CutCommand => this._cutCommand;
 
         public ICommand CopyCommand => this._copyCommand;
 
@@ -17,7 +17,7 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
         /// <summary>
         /// 剪切命令
         /// </summary>
-        private readonly ICommand _cutComment;
+        private readonly ICommand _cutCommand;
 
         /// <summary>
         /// 复制命令
@@ -35,7 +35,7 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
             this._mathArea = mathArea;
             // Cut and copy are enabled only while there is a selection, cut and paste only while
             // the formula is editable.
-            this._cutComment = new DelegateCommand(() => { ClipboardHandler.SendDataToClipboard(this.MathArea, true); },
+            this._cutCommand = new DelegateCommand(() => { ClipboardHandler.SendDataToClipboard(this.MathArea, true); },
              () => this.MathArea.SelectionBox.IsSelection && this.MathArea.MathView.Context.IsEditable);
             this._copyCommand = new DelegateCommand(() => { ClipboardHandler.SendDataToClipboard(this.MathArea, false); },
               () => this.MathArea.SelectionBox.IsSelection);

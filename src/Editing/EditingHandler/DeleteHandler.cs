@@ -27,13 +27,13 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
                     father = mrow;
                 }
 
-                int indexInCaretAncher = father.Contents.IndexOf(fatherAnchor);
+                int indexInFather = father.Contents.IndexOf(fatherAnchor);
                 // The caret goes to the sibling just before the anchor. For index 0 it is -1,
                 // meaning before the first child.
                 var position = new MathPosition()
                 {
                     CurrentMathRow = father,
-                    CurrentIndex = (indexInCaretAncher > 0) ? (indexInCaretAncher - 1) : -1,
+                    CurrentIndex = (indexInFather > 0) ? (indexInFather - 1) : -1,
                 };
                 mathArea.MergeContents(father, position);
                 return true;

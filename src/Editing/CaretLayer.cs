@@ -6,7 +6,7 @@ using Sytazo.Windows.MathEditor.Render;
 
 namespace Sytazo.Windows.MathEditor.Editing
 {
-    public class CartLayer : Layer
+    public class CaretLayer : Layer
     {
         private bool _blink;
         private bool _isVisible;
@@ -16,7 +16,7 @@ namespace Sytazo.Windows.MathEditor.Editing
 
         public Brush CaretBrush { get; set; }
 
-        public CartLayer() : base(KnownLayer.Caret)
+        public CaretLayer() : base(KnownLayer.Caret)
         {
             // The tick flips _blink every 530 ms, so the caret spends 530 ms drawn and 530 ms
             // hidden.

@@ -8,13 +8,13 @@ namespace Sytazo.Windows.MathEditor.Editing
     /// Moves a list of children between the first child of smsup and smsup's own parent. isRemove
     /// says which direction Redo takes.
     /// </summary>
-    public class EditSingleSupOPeration : Documents.IOperation
+    public class EditSingleSupOperation : Documents.IOperation
     {
         private readonly List<IMath> _mathSons;
         private readonly IMath _smsup;
         private readonly bool _isRemove;
 
-        public EditSingleSupOPeration (List<IMath> sons, IMath smsup, bool isRemove)
+        public EditSingleSupOperation (List<IMath> sons, IMath smsup, bool isRemove)
         {
             this._mathSons = sons;
             this._smsup = smsup; 
@@ -56,7 +56,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             // back exactly where it stands.
             int index = father.Contents.IndexOf(this._smsup);
 
-            IMath contents = _smsup.Contents[0];
+            IMath baseRow = _smsup.Contents[0];
 
 
             foreach (var math in this._mathSons)
@@ -66,7 +66,7 @@ namespace Sytazo.Windows.MathEditor.Editing
             }
             // The inner container is cleared before the children are put into the parent, so no
             // node is left in two lists at once.
-            contents.Contents.Clear();
+            baseRow.Contents.Clear();
 
 
             father.Contents.InsertRange(index, this._mathSons);
@@ -75,17 +75,17 @@ namespace Sytazo.Windows.MathEditor.Editing
         private void Insert()
         {
             IMath father = this._smsup.Father;
-            IMath contents = _smsup.Contents[0];
+            IMath baseRow = _smsup.Contents[0];
 
             foreach (var math in this._mathSons)
             {
-                math.Father = contents;
+                math.Father = baseRow;
                 // Each child is taken out of the outer parent before it is added to the inner
                 // container, which keeps every node under a single father.
                 father.Contents.Remove(math);
             }
 
-            contents.Contents.AddRange(this._mathSons);
+            baseRow.Contents.AddRange(this._mathSons);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Sytazo.Windows.MathEditor.Editing
     /// <summary>
     /// 用于表格删除操作的撤销/重做操作
     /// </summary>
-    public class RemoveMatbleOperation : IOperation
+    public class RemoveMtableOperation : IOperation
     {
         /// <summary>
         /// table
@@ -29,7 +29,7 @@ namespace Sytazo.Windows.MathEditor.Editing
         /// <param name="mtableFather">Mtable</param>
         /// <param name="mtd">mtd或者mtr任意一个</param>
         /// <param name="content">mtd中添加的对象</param>
-        public RemoveMatbleOperation(IMath mtableFather, IMath mtd, List<IMath> content)
+        public RemoveMtableOperation(IMath mtableFather, IMath mtd, List<IMath> content)
         {
             this._mtableFather = mtableFather;
             this._mtd = mtd;
