@@ -146,8 +146,7 @@ namespace Sytazo.Windows.MathEditor.Document
         protected static VathBase BuildVathCore(IMath math)
         { 
             VathBase vath = math.BuildVath();
-            List<IMathAttribute> list = math.GetMAttributes();
-            vath.MAttributes = list;
+            vath.MAttributes = math.GetMAttributes();
             return vath;
         }
 

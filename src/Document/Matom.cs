@@ -20,12 +20,11 @@ namespace Sytazo.Windows.MathEditor.Document
         /// <summary>
         /// 自动处理 _XmlFilter
         /// </summary>
-        public Matom(string c)
+        public Matom(string text)
         {
             // The text is stored already escaped, and BuildVath undoes that escaping for
             // rendering.
-            string text = Escaper.XmlFilter(c);
-            this._text = text;
+            this._text = Escaper.XmlFilter(text);
         }
 
         #endregion public
@@ -38,8 +37,7 @@ namespace Sytazo.Windows.MathEditor.Document
         public override VathBase BuildVath()
         {
             var vathBase = new Vatom(Escaper.StrFilter(this.Text));
-            var list = this.GetMAttributes();
-            vathBase.MAttributes = list;
+            vathBase.MAttributes = this.GetMAttributes();
             return vathBase;
         } 
     }

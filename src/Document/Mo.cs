@@ -8,7 +8,7 @@ namespace Sytazo.Windows.MathEditor.Document
     /// </summary>
     public class Mo : Matom
     {
-        public Mo(string c) : base(c)
+        public Mo(string text) : base(text)
         {
         }
 

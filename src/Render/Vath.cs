@@ -83,8 +83,7 @@ namespace Sytazo.Windows.MathEditor.Render
             {
                 // Every child is placed at x 0 and shifted down by half of SymbolOffset; an offset
                 // of 10 gives y 5.
-                var point = new Point(0, Offset);
-                RelativeLocations.Add(item, point);
+                RelativeLocations.Add(item, new Point(0, Offset));
                 item.Arrange(new Rect(RelativeLocations[item], item.Size));
             }
             

@@ -16,20 +16,20 @@ namespace Sytazo.Windows.MathEditor.Render
         private readonly ContentType _contentType;
         public string Text => _contentString;
 
-        public Vatom(string c)
+        public Vatom(string text)
         {
-            _contentString = c;
+            _contentString = text;
             // The order of the checks matters: any Latin letter makes the string Alphabet even if
             // it also holds digits, so "2x" counts as Alphabet.
-            if (Regex.IsMatch(c, "[A-Za-z]"))
+            if (Regex.IsMatch(text, "[A-Za-z]"))
             {
                 _contentType = ContentType.Alphabet;
             }
-            else if (Regex.IsMatch(c, "[.0-9]"))
+            else if (Regex.IsMatch(text, "[.0-9]"))
             {
                 _contentType = ContentType.Number;
             }
-            else if (string.IsNullOrWhiteSpace(c) && !string.IsNullOrEmpty(c))
+            else if (string.IsNullOrWhiteSpace(text) && !string.IsNullOrEmpty(text))
             {
                 _contentType = ContentType.Space;
             }
@@ -39,9 +39,9 @@ namespace Sytazo.Windows.MathEditor.Render
             }
         }
 
-        protected Vatom(string c, ContentType type)
+        protected Vatom(string text, ContentType type)
         {
-            _contentString = c;
+            _contentString = text;
             _contentType = type;
         }
 

@@ -14,7 +14,7 @@ public class Vfenced : VathBase
     /// Horizontal space reserved on each side of the content for one fence glyph; it appears twice
     /// in the width.
     /// </summary>
-    private const double HalfPointDistance = 20; // 左右两侧括号的水平间隔
+    private const double FenceWidth = 20; // 左右两侧括号的水平间隔
 
     private int level;
 
@@ -185,7 +185,7 @@ public class Vfenced : VathBase
 
         // Worked example: SymbolOffset 8 gives SpaceLeft and SpaceRight of 4 each. A child 100
         // wide then gives 20 + 4 + 100 + 4 + 20 = 148.
-        Width = HalfPointDistance + SpaceLeft + son.Width + SpaceRight + HalfPointDistance;
+        Width = FenceWidth + SpaceLeft + son.Width + SpaceRight + FenceWidth;
         // The top padding is four times the bottom padding. With SymbolOffset 8, that is 8 above
         // and 2 below.
         Height = SpaceUp + son.Height + SpaceDown;
@@ -208,9 +208,9 @@ public class Vfenced : VathBase
 
         // This is cleared first so that repeated arrange passes do not add the same child twice.
         RelativeLocations.Clear();
-        // The child's x is HalfPointDistance + SpaceLeft / 2, for example 22 with SymbolOffset 8.
+        // The child's x is FenceWidth + SpaceLeft / 2, for example 22 with SymbolOffset 8.
         // The fence geometry also starts from SpaceLeft / 2.
-        RelativeLocations.Add(son, new Point(HalfPointDistance + SpaceLeft / 2.0, SpaceUp));
+        RelativeLocations.Add(son, new Point(FenceWidth + SpaceLeft / 2.0, SpaceUp));
         son.Arrange(new Rect(RelativeLocations[son], son.Size));
 
         return finalSize;
@@ -234,30 +234,30 @@ public class Vfenced : VathBase
     /// <param name="drawingContext"></param>
     private void RenderOpenFence(DrawingContext drawingContext)
     {
-        Geometry _g = null;
+        Geometry geometry = null;
         // Types without a case here leave the geometry null, so nothing is drawn on that side.
         switch (GetOpenFenceType())
         {
             case FenceType.Brace:
-                _g = GetOpenBrace(Height);
+                geometry = GetOpenBrace(Height);
                 break;
             case FenceType.Bracket:
-                _g = GetOpenBracket(Height);
+                geometry = GetOpenBracket(Height);
                 break;
             case FenceType.Parenthesis:
-                _g = GetOpenParenthesis(Height);
+                geometry = GetOpenParenthesis(Height);
                 break;
             case FenceType.Absolute:
-                _g = GetOpenAbsolute(Height);
+                geometry = GetOpenAbsolute(Height);
                 break;
         }
 
-        if (_g != null)
+        if (geometry != null)
         {
-            var _b = RenderForeground;
+            var brush = RenderForeground;
             // The fill and a 1-unit stroke use the same brush, so each glyph is drawn slightly
             // bolder than its outline.
-            drawingContext.DrawGeometry(_b, new Pen(_b, 1), _g);
+            drawingContext.DrawGeometry(brush, new Pen(brush, 1), geometry);
         }
     }
 
@@ -267,29 +267,29 @@ public class Vfenced : VathBase
     /// <param name="drawingContext"></param>
     private void RenderCloseFence(DrawingContext drawingContext)
     {
-        Geometry _g = null;
+        Geometry geometry = null;
         switch (GetCloseFenceType())
         {
             case FenceType.Brace:
-                _g = GetCloseBrace(Height);
+                geometry = GetCloseBrace(Height);
                 break;
             case FenceType.Bracket:
-                _g = GetCloseBracket(Height);
+                geometry = GetCloseBracket(Height);
                 break;
             case FenceType.Parenthesis:
-                _g = GetCloseParenthesis(Height);
+                geometry = GetCloseParenthesis(Height);
                 break;
             case FenceType.Absolute:
                 // The absolute bar is symmetric, so it is not mirrored. It is placed by an
                 // explicit left margin measured back from the right edge.
-                _g = GetCloseAbsolute(Width - SpaceRight / 2.0 - HalfPointDistance, Height);
+                geometry = GetCloseAbsolute(Width - SpaceRight / 2.0 - FenceWidth, Height);
                 break;
         }
 
-        if (_g != null)
+        if (geometry != null)
         {
-            var _b = RenderForeground;
-            drawingContext.DrawGeometry(_b, new Pen(_b, 1), _g);
+            var brush = RenderForeground;
+            drawingContext.DrawGeometry(brush, new Pen(brush, 1), geometry);
         }
     }
 
@@ -364,12 +364,10 @@ public class Vfenced : VathBase
         pathFigure.Segments.Add(new LineSegment(point3, true));
         pathFigure.Segments.Add(new LineSegment(point5, true));
 
-        PathGeometry pathGeometry = new PathGeometry
+        return new PathGeometry
         {
             Figures = new PathFigureCollection { pathFigure }
         };
-
-        return pathGeometry;
     }
 
     /// <summary>
@@ -390,7 +388,7 @@ public class Vfenced : VathBase
         transformGroup.Children.Add(new ScaleTransform() { ScaleX = -1 });
         // With SymbolOffset 8 and Width 148, the offset is 148 - 20 + 4 * 2.5 = 138. Opening x
         // values near left + 18 then land at about 118.
-        transformGroup.Children.Add(new TranslateTransform() { X = Width - HalfPointDistance + (SpaceRight * 2.5) });
+        transformGroup.Children.Add(new TranslateTransform() { X = Width - FenceWidth + (SpaceRight * 2.5) });
 
         geometry.Transform = transformGroup;
 
@@ -412,7 +410,7 @@ public class Vfenced : VathBase
         // This mirrors the bracket in the same way as the closing brace. Keep the three closing
         // offsets equal so the closing glyphs line up.
         transformGroup.Children.Add(new ScaleTransform() { ScaleX = -1 });
-        transformGroup.Children.Add(new TranslateTransform() { X = Width - HalfPointDistance + (SpaceRight * 2.5) });
+        transformGroup.Children.Add(new TranslateTransform() { X = Width - FenceWidth + (SpaceRight * 2.5) });
 
         geometry.Transform = transformGroup;
         return geometry;
@@ -432,7 +430,7 @@ public class Vfenced : VathBase
         TransformGroup transformGroup = new TransformGroup();
         // This uses the same mirror and offset as the other closing glyphs.
         transformGroup.Children.Add(new ScaleTransform() { ScaleX = -1 });
-        transformGroup.Children.Add(new TranslateTransform() { X = Width - HalfPointDistance + (SpaceRight * 2.5) });
+        transformGroup.Children.Add(new TranslateTransform() { X = Width - FenceWidth + (SpaceRight * 2.5) });
 
         geometry.Transform = transformGroup;
         return geometry;
@@ -464,12 +462,10 @@ public class Vfenced : VathBase
         pathFigure.Segments.Add(new LineSegment(point4, true));
         pathFigure.Segments.Add(new LineSegment(point5, true));
 
-        PathGeometry pathGeometry = new PathGeometry
+        return new PathGeometry
         {
             Figures = new PathFigureCollection { pathFigure }
         };
-
-        return pathGeometry;
     }
 
     /// <summary>
@@ -615,12 +611,10 @@ public class Vfenced : VathBase
         pathFigure.Segments.Add(new LineSegment(point9, true));
         pathFigure.Segments.Add(new PolyBezierSegment(bezierpointlist8, true));
 
-        PathGeometry pathGeometry = new PathGeometry
+        return new PathGeometry
         {
             Figures = new PathFigureCollection { pathFigure }
         };
-
-        return pathGeometry;
     }
 
     /// <summary>
@@ -631,74 +625,74 @@ public class Vfenced : VathBase
     /// <returns></returns>
     private Geometry GetParenthesis(double distance, double left)
     {
-        // When the height is below 79, every y coordinate is multiplied by signos, which equals
-        // height / 79. For example, distance -19.75 gives signos 0.75, so a y of 40.22 becomes
-        // 30.165. When distance is 0 or more, signos stays 0 and is not used.
-        double signos = 0;
+        // When the height is below 79, every y coordinate is multiplied by scale, which equals
+        // height / 79. For example, distance -19.75 gives scale 0.75, so a y of 40.22 becomes
+        // 30.165. When distance is 0 or more, scale stays 0 and is not used.
+        double scale = 0;
         if (distance < 0)
         {
-            signos = (79.0 + distance) / 79.0;
+            scale = (79.0 + distance) / 79.0;
         }
         // The upper arc keeps fixed y values when stretching. Only the points from the middle down
         // take + distance, so the extra height goes into the vertical run between point1's arc and
         // point3.
-        var point1 = new Point(left + 19.88, distance < 0 ? signos * 11.91 : 11.91);
-        var point2 = new Point(left + 19.88, distance < 0 ? signos * 13.22 : 13.22);
+        var point1 = new Point(left + 19.88, distance < 0 ? scale * 11.91 : 11.91);
+        var point2 = new Point(left + 19.88, distance < 0 ? scale * 13.22 : 13.22);
 
         var bezierpointlist1 = new List<Point>
         {
-            new Point(left + 17.31, distance < 0 ? signos * 14.63 : 14.63),
-            new Point(left + 15.21, distance < 0 ? signos * 16.57 : 16.57),
-            new Point(left + 13.56, distance < 0 ? signos * 19.03 : 19.03),
-            new Point(left + 11.92, distance < 0 ? signos * 21.49 : 21.49),
-            new Point(left + 10.69, distance < 0 ? signos * 24.61 : 24.61),
-            new Point(left + 9.88, distance < 0 ? signos * 28.39 : 28.39),
-            new Point(left + 9.06, distance < 0 ? signos * 32.17 : 32.17),
-            new Point(left + 8.66, distance < 0 ? signos * 36.11 : 36.11),
-            new Point(left + 8.66, distance < 0 ? signos * 40.22 : 40.22)
+            new Point(left + 17.31, distance < 0 ? scale * 14.63 : 14.63),
+            new Point(left + 15.21, distance < 0 ? scale * 16.57 : 16.57),
+            new Point(left + 13.56, distance < 0 ? scale * 19.03 : 19.03),
+            new Point(left + 11.92, distance < 0 ? scale * 21.49 : 21.49),
+            new Point(left + 10.69, distance < 0 ? scale * 24.61 : 24.61),
+            new Point(left + 9.88, distance < 0 ? scale * 28.39 : 28.39),
+            new Point(left + 9.06, distance < 0 ? scale * 32.17 : 32.17),
+            new Point(left + 8.66, distance < 0 ? scale * 36.11 : 36.11),
+            new Point(left + 8.66, distance < 0 ? scale * 40.22 : 40.22)
         };
 
         // The jump from 40.22 to distance + 40.22 is the straight vertical stretch on the outer
         // edge of the parenthesis.
-        var point3 = new Point(left + 8.66, distance < 0 ? signos * 40.22 : distance + 40.22);
+        var point3 = new Point(left + 8.66, distance < 0 ? scale * 40.22 : distance + 40.22);
 
         var bezierpointlist2 = new List<Point>
         {
-            new Point(left + 8.66, distance < 0 ? signos * 44.86 : distance + 44.86),
-            new Point(left + 9.03, distance < 0 ? signos * 49.06 : distance + 49.06),
-            new Point(left + 9.78, distance < 0 ? signos * 52.81 : distance + 52.81),
-            new Point(left + 10.53, distance < 0 ? signos * 56.56 : distance + 56.56),
-            new Point(left + 11.68, distance < 0 ? signos * 59.67 : distance + 59.67),
-            new Point(left + 13.22, distance < 0 ? signos * 62.14 : distance + 62.14),
-            new Point(left + 14.76, distance < 0 ? signos * 64.61 : distance + 64.61),
-            new Point(left + 16.98, distance < 0 ? signos * 66.83 : distance + 66.83),
-            new Point(left + 19.88, distance < 0 ? signos * 68.81 : distance + 68.81),
+            new Point(left + 8.66, distance < 0 ? scale * 44.86 : distance + 44.86),
+            new Point(left + 9.03, distance < 0 ? scale * 49.06 : distance + 49.06),
+            new Point(left + 9.78, distance < 0 ? scale * 52.81 : distance + 52.81),
+            new Point(left + 10.53, distance < 0 ? scale * 56.56 : distance + 56.56),
+            new Point(left + 11.68, distance < 0 ? scale * 59.67 : distance + 59.67),
+            new Point(left + 13.22, distance < 0 ? scale * 62.14 : distance + 62.14),
+            new Point(left + 14.76, distance < 0 ? scale * 64.61 : distance + 64.61),
+            new Point(left + 16.98, distance < 0 ? scale * 66.83 : distance + 66.83),
+            new Point(left + 19.88, distance < 0 ? scale * 68.81 : distance + 68.81),
         };
 
-        var point4 = new Point(left + 19.88, distance < 0 ? signos * 70.16 : distance + 70.16);
+        var point4 = new Point(left + 19.88, distance < 0 ? scale * 70.16 : distance + 70.16);
 
         var bezierpointlist3 = new List<Point>() 
         {
-            new Point(left + 14.44, distance < 0 ? signos * 67.45 : distance + 67.45),
-            new Point(left + 10.2, distance < 0 ? signos * 63.47 : distance + 63.47),
-            new Point(left + 7.17, distance < 0 ? signos * 58.23 : distance + 58.23),
-            new Point(left + 4.14, distance < 0 ? signos * 52.99 : distance + 52.99),
-            new Point(left + 2.63, distance < 0 ? signos * 47.25 : distance + 47.25),
-            new Point(left + 2.63, distance < 0 ? signos * 41.03 : distance + 41.03)
+            new Point(left + 14.44, distance < 0 ? scale * 67.45 : distance + 67.45),
+            new Point(left + 10.2, distance < 0 ? scale * 63.47 : distance + 63.47),
+            new Point(left + 7.17, distance < 0 ? scale * 58.23 : distance + 58.23),
+            new Point(left + 4.14, distance < 0 ? scale * 52.99 : distance + 52.99),
+            new Point(left + 2.63, distance < 0 ? scale * 47.25 : distance + 47.25),
+            new Point(left + 2.63, distance < 0 ? scale * 41.03 : distance + 41.03)
         };
 
         // This returns to an unshifted y, so the inner edge has the same straight stretch, traced
         // upward.
-        var point5 = new Point(left + 2.63, distance < 0 ? signos * 41.03 : 41.03);
+        var point5 = new Point(left + 2.63, distance < 0 ? scale * 41.03 : 41.03);
 
         var bezierpointlist4 = new List<Point>() 
         {
-            new Point(left + 2.63, distance < 0 ? signos * 34.55 : 34.55),
-            new Point(left + 4.22, distance < 0 ? signos * 28.65 : 28.65),
-            new Point(left + 7.41, distance < 0 ? signos * 23.33 : 23.33),
-            new Point(left + 10.59, distance < 0 ? signos * 18 : 18),
-            new Point(left + 14.75, distance < 0 ? signos * 14.2 : 14.2),
-            new Point(left + 19.88, distance < 0 ? signos * 11.91 : 11.91)
+            new Point(left + 2.63, distance < 0 ? scale * 34.55 : 34.55),
+            new Point(left + 4.22, distance < 0 ? scale * 28.65 : 28.65),
+            new Point(left + 7.41, distance < 0 ? scale * 23.33 : 23.33),
+            new Point(left + 10.59, distance < 0 ? scale * 18 : 18),
+            new Point(left + 14.75, distance < 0 ? scale * 14.2 : 14.2),
+            new Point(left + 19.88, distance < 0 ? scale * 11.91 : 11.91)
         };
 
         var pathFigure = new PathFigure()
@@ -714,12 +708,10 @@ public class Vfenced : VathBase
         pathFigure.Segments.Add(new LineSegment(point5, true));
         pathFigure.Segments.Add(new PolyBezierSegment(bezierpointlist4, true));
 
-        PathGeometry pathGeometry = new PathGeometry
+        return new PathGeometry
         {
             Figures = new PathFigureCollection() { pathFigure }
         };
-
-        return pathGeometry;
     }
 
     /// <summary>
@@ -755,11 +747,9 @@ public class Vfenced : VathBase
         pathFigure.Segments.Add(new LineSegment(point8, true));
         pathFigure.Segments.Add(new LineSegment(point9, true));
 
-        PathGeometry pathGeometry = new PathGeometry
+        return new PathGeometry
         {
             Figures = new PathFigureCollection() { pathFigure }
         };
-
-        return pathGeometry;
     }
 }

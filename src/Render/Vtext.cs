@@ -18,7 +18,7 @@ public class Vtext : VathBase
             _text = text;
             // Each character becomes its own Vatom, so a surrogate pair would be split into two
             // atoms.
-            var contents = _text.Select(c => new Vatom(c.ToString()) as VathBase).ToList();
+            var contents = _text.Select(c => new Vatom(c.ToString())).ToList();
             foreach (var content in contents)
                 content.Father = this;
             Contents.AddRange(contents);
@@ -77,7 +77,7 @@ public class Vtext : VathBase
             var downHeight = Contents.Aggregate(0.0, (c, o) => Math.Max(c, o.Height - o.AlignY));
             Width = Contents.Aggregate(0.0, (c, o) => c + o.Width);
             Height = upHeight + downHeight;
-            AlignY = Contents.Aggregate(0.0, (c, o) => Math.Max(c, o.AlignY));
+            AlignY = upHeight;
 
             return Size;
         }

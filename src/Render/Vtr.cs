@@ -65,7 +65,7 @@ public class Vtr : VathBase
             var diffWidth = Contents.Count > 0 ? SpaceInner * (Contents.Count - 1) : 0;
             Width = Contents.Aggregate(0.0, (c, o) => c + o.Width) + diffWidth;
             Height = upHeight + downHeight;
-            AlignY = Contents.Aggregate(0.0, (c, o) => Math.Max(c, o.AlignY));
+            AlignY = upHeight;
 
             return Size;
         }
