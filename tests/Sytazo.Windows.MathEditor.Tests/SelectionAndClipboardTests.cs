@@ -57,9 +57,9 @@ namespace Sytazo.Windows.MathEditor.Tests
             Assert.False(MultiMathSelectionCopyDataHelper.TryDeserializer(" ", out read));
 
             var number = new Mn("12");
-            Assert.True(InsertMathHandler.TryBuildTextFormAtomElement(new List<IMath>(number.Contents) { new Mo("<") }, out var text));
+            Assert.True(InsertMathHandler.TryBuildTextFromAtomElement(new List<IMath>(number.Contents) { new Mo("<") }, out var text));
             Assert.Equal("12<", text);
-            Assert.False(InsertMathHandler.TryBuildTextFormAtomElement(new List<IMath>() { number }, out _));
+            Assert.False(InsertMathHandler.TryBuildTextFromAtomElement(new List<IMath>() { number }, out _));
         }
 
         private static List<object> Select(IMath math, MathPosition start, MathPosition end)

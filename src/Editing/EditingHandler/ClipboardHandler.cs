@@ -44,7 +44,7 @@ namespace Sytazo.Windows.MathEditor.Editing.EditingHandler
                 return;
             }
 
-            if (MultiMathSelectionCopyDataHelper.TryReadFormulaFromClipBoard(out var formula))
+            if (MultiMathSelectionCopyDataHelper.TryReadFormulaFromClipboard(out var formula))
             {
                 InsertMathHandler.InsertSelectDocument(mathArea, formula);
             }

@@ -18,7 +18,7 @@ namespace Sytazo.Windows.MathEditor.Selection.EditHandler
         {
             // A list made only of atoms is typed in as its joined text and returns null. Callers
             // get a list of inserted nodes only from the branch below.
-            if (TryBuildTextFormAtomElement(maths, out var text))
+            if (TryBuildTextFromAtomElement(maths, out var text))
             {
                 mathArea.PerformInput(text);
                 return null;
@@ -48,7 +48,7 @@ namespace Sytazo.Windows.MathEditor.Selection.EditHandler
         /// <param name="mathBases">数学数据列表</param>
         /// <param name="text">成功后返回的结果</param>
         /// <returns>是否能够使用字符渲染的方式插入</returns>
-        public static bool TryBuildTextFormAtomElement(IList<IMath> mathBases, out string text)
+        public static bool TryBuildTextFromAtomElement(IList<IMath> mathBases, out string text)
         {
             // An empty list satisfies All, so it gives empty text and returns true.
             if (mathBases.All(m=>m is Matom))

@@ -55,8 +55,8 @@ namespace Sytazo.Windows.MathEditor.Selection.EditHandler
             // parent with many children is emptied before the parent's own backspace.
             while (math.Contents.Count > 1)
             {
-                var selectedTreeNode = math.Contents.Last();
-                RemoveOne(mathArea, selectedTreeNode);
+                var lastChild = math.Contents.Last();
+                RemoveOne(mathArea, lastChild);
             }
 
             var index = math.Father.Contents.IndexOf(math);

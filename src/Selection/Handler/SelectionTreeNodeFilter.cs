@@ -55,11 +55,6 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
             var list = parentTreeNode.Children;
             while (index < list.Count)
             {
-                // This guard is needed because removing items during the loop can shrink the list.
-                if (list.Count < index + 1)
-                {
-                    break;
-                }
                 var child = list[index];
                 if (child.NodeType == FormulaTreeNodeType.Caret)
                 {

@@ -11,7 +11,7 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
         /// <summary>
         /// 记录所有的选中的节点标记层数列表
         /// </summary>
-        private IList<string> _seLevels = new List<string>();
+        private IList<string> _selectionLevels = new List<string>();
         /// <summary>
         /// 记录所有的光标悬浮标记的节点层次列表
         /// </summary>
@@ -24,7 +24,7 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
             // The marks are recorded as level strings, so both trees must produce the same level
             // for corresponding nodes.
             var find = FindMarkSelectionLevelTags(documentRootNode);
-            _seLevels = find.seLevels;
+            _selectionLevels = find.selectionLevels;
             _caretLevels = find.caretLevels;
             Mark(viewRootNode);
         }
@@ -36,7 +36,7 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
         {
             // Contains searches a list, so each lookup takes time in proportion to the number of
             // marked levels.
-            if (_seLevels.Contains(viewNode.NodeLevel))
+            if (_selectionLevels.Contains(viewNode.NodeLevel))
             {
                 viewNode.IsSelection = true;
             }
@@ -55,13 +55,13 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
         /// <summary>
         /// 寻找源数据中的选区节点标记层数
         /// </summary>
-        private (IList<string> seLevels,IList<string> caretLevels) FindMarkSelectionLevelTags(FormulaTreeNode documentTreeNode)
+        private (IList<string> selectionLevels,IList<string> caretLevels) FindMarkSelectionLevelTags(FormulaTreeNode documentTreeNode)
         {
-            List<string> levels = new List<string>();
+            List<string> selectionLevels = new List<string>();
             List<string> caretLevels = new List<string>();
             if (documentTreeNode.IsSelection)
             {
-                levels.Add(documentTreeNode.NodeLevel);
+                selectionLevels.Add(documentTreeNode.NodeLevel);
             }
             if (documentTreeNode.IsCaretMarked)
             {
@@ -71,10 +71,10 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
             foreach (var child in documentTreeNode.Children)
             {
                 var find = FindMarkSelectionLevelTags(child);
-                levels.AddRange(find.seLevels);
+                selectionLevels.AddRange(find.selectionLevels);
                 caretLevels.AddRange(find.caretLevels);
             }
-            return (levels,caretLevels);
+            return (selectionLevels,caretLevels);
         }
     }
 }

@@ -84,9 +84,9 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
         /// <summary>
         /// 寻找列表中的共同父节点，若没有共同父级节点，返回null
         /// </summary>
-        public static IMath FindCommonPatent(IList<IMath> maths)
+        public static IMath FindCommonParent(IList<IMath> maths)
         {
-            // An empty list is not handled here and throws when maths[1] is read. A single item
+            // An empty list is not handled here and throws when maths[0] is read. A single item
             // returns its father, which is null for a root.
             if (maths.Count == 1)
             {
@@ -120,8 +120,8 @@ namespace Sytazo.Windows.MathEditor.Selection.Handler
                 return null;
             }
 
-            // When one node is the other, or, at line 676, when one is an ancestor of the other,
-            // the node itself is returned rather than a strict parent.
+            // When one node is the other, or when one is an ancestor of the other, the node itself
+            // is returned rather than a strict parent.
             if (ReferenceEquals(m1, m2))
             {
                 return m1;

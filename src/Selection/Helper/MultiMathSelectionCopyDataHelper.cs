@@ -35,8 +35,7 @@ namespace Sytazo.Windows.MathEditor.Selection.Helper
             {
                 MathList = maths.Select(MathHelper.Serializer).ToList()
             };
-            string serializerContent = JsonConvert.SerializeObject(data);
-            return serializerContent;
+            return JsonConvert.SerializeObject(data);
         }
 
         /// <summary>
@@ -72,8 +71,8 @@ namespace Sytazo.Windows.MathEditor.Selection.Helper
             }
 
             // A selection made only of atoms goes to the clipboard as plain text under the text
-            // format only, so TryReadFormulaFromClipBoard will not find it under DataFormatTag.
-            if (InsertMathHandler.TryBuildTextFormAtomElement(maths, out var text))
+            // format only, so TryReadFormulaFromClipboard will not find it under DataFormatTag.
+            if (InsertMathHandler.TryBuildTextFromAtomElement(maths, out var text))
             {
                 var dataObject = new System.Windows.Forms.DataObject();
                 dataObject.SetText(text);
@@ -91,7 +90,7 @@ namespace Sytazo.Windows.MathEditor.Selection.Helper
         /// <summary>
         /// 尝试从剪贴板读取公式多选数据
         /// </summary>
-        public static bool TryReadFormulaFromClipBoard(out IList<IMath> maths)
+        public static bool TryReadFormulaFromClipboard(out IList<IMath> maths)
         {
             // A plain-text clipboard, or one that holds no entry under DataFormatTag, gives null
             // here and therefore false.

@@ -238,15 +238,15 @@ namespace Sytazo.Windows.MathEditor.Selection.TreeBuilder
             if (caretMarkNode1 == caretMarkNode2)
                 return true;
 
-            var pl11 = FindParentList(caretMarkNode1);
+            var pl1 = FindParentList(caretMarkNode1);
             var pl2 = FindParentList(caretMarkNode2);
-            var containerNode = pl11.First(t => pl2.Contains(t));
+            var containerNode = pl1.First(t => pl2.Contains(t));
 
             // 取公共父节点下各自所在的分支节点，比较先后顺序
-            var leftContainerNode = pl11[pl11.IndexOf(containerNode) - 1];
-            var rightContainerNode = pl2[pl2.IndexOf(containerNode) - 1];
+            var branchNode1 = pl1[pl1.IndexOf(containerNode) - 1];
+            var branchNode2 = pl2[pl2.IndexOf(containerNode) - 1];
 
-            return containerNode.Children.IndexOf(leftContainerNode) < containerNode.Children.IndexOf(rightContainerNode);
+            return containerNode.Children.IndexOf(branchNode1) < containerNode.Children.IndexOf(branchNode2);
         }
 
         /// <summary>

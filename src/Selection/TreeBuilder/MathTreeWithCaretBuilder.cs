@@ -41,9 +41,8 @@ namespace Sytazo.Windows.MathEditor.Selection.TreeBuilder
             string leftOrRight = isLeft ? "L" : "R";
             // A caret node carries the parent's content and the child's level with "L" or "R"
             // added; for example, "1.2.L" is the caret on the left of child 1.2.
-            var rightCaretTreeNode = new FormulaTreeNode(FormulaTreeNodeType.Caret, parentTreeNode, parentContent)
+            return new FormulaTreeNode(FormulaTreeNodeType.Caret, parentTreeNode, parentContent)
             { NodeLevel = level + leftOrRight };
-            return rightCaretTreeNode;
         }
         #endregion
     }
