@@ -83,9 +83,9 @@ namespace Sytazo.Windows.MathEditor
 
         private CaretMode _caretMode;
 
-        private readonly MathArea _MathArea;
+        private readonly MathArea _mathArea;
 
-        public MathArea MathArea => _MathArea;
+        public MathArea MathArea => _mathArea;
 
         public MathContext Context => MathArea.MathView.Context;
 
@@ -106,7 +106,7 @@ namespace Sytazo.Windows.MathEditor
         {
             // The MathArea is created with Underline caret, while _caretMode keeps its default
             // until CaretMode is set.
-            _MathArea = new MathArea(CaretMode.Underline);
+            _mathArea = new MathArea(CaretMode.Underline);
         }
 
         /// <summary>
@@ -202,8 +202,7 @@ namespace Sytazo.Windows.MathEditor
             // the context brush in step for rendering.
             if (e.Property == ForegroundProperty)
             {
-                var brush = (Brush) GetValue(ForegroundProperty);
-                Context.Foreground = brush;
+                Context.Foreground = Foreground;
             }
         }
     }

@@ -14,7 +14,7 @@ namespace Sytazo.Windows.MathEditor.Utils
         private bool _isEmptyFrameVisible = true;
         private double _symbolOffset = 12;
         private double _symbolThickness = 3;
-        private double _defaultFontSize = 64;
+        private double _defaultFontSize = MathTextFormatter.DefaultFontSize;
         private Brush _foreground = Brushes.Black;
         private MathTextFormatter _formatter = MathTextFormatter.DefaultFormatter;
 

@@ -79,7 +79,7 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// 公式渲染使用的格式生成器
         /// </summary>
-        protected TextFormatter Formater => _formatter;
+        protected TextFormatter Formatter => _formatter;
 
         /// <summary>
         /// 将指定的文本转化为可布局的文本单元
@@ -98,8 +98,7 @@ namespace Sytazo.Windows.MathEditor.Utils
             var paragraphProperties = new MathTextParagraphProperties(properties);
             // Lays out one line up to 65536 wide; no wrapping is configured, so the text stays on
             // one line.
-            var textLine = Formater.FormatLine(textSource, 0, 65536, paragraphProperties, null);
-            return textLine;
+            return Formatter.FormatLine(textSource, 0, 65536, paragraphProperties, null);
         }
 
         /// <summary>

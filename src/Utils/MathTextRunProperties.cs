@@ -23,16 +23,16 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// 符号前景色.
         /// </summary>
-        private readonly Brush _forground;
+        private readonly Brush _foreground;
 
         /// <summary>
         /// Immutable run properties; a new instance is made for every formatted string.
         /// </summary>
-        public MathTextRunProperties(double fontSize, Brush forground, Typeface typeface)
+        public MathTextRunProperties(double fontSize, Brush foreground, Typeface typeface)
         {
             _fontSize = fontSize;
             _typeface = typeface;
-            _forground = forground;
+            _foreground = foreground;
         }
 
         public override double FontRenderingEmSize => _fontSize;
@@ -44,7 +44,7 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// </summary>
         public override double FontHintingEmSize => 0.0;
 
-        public override Brush ForegroundBrush => _forground;
+        public override Brush ForegroundBrush => _foreground;
 
         public override Brush BackgroundBrush => Brushes.Transparent;
 

@@ -13,28 +13,27 @@ namespace Sytazo.Windows.MathEditor.Utils
         /// <summary>
         /// One TextFormatter is created once and reused for every line this class formats.
         /// </summary>
-        private static readonly TextFormatter Formater;
+        private static readonly TextFormatter Formatter;
 
         static TextFormater()
         {
-            Formater = TextFormatter.Create();
+            Formatter = TextFormatter.Create();
         }
 
         public static TextLine Format(MathContext context, string text, ContentType type, int level)
         {
             var fontSize = GetFontSize(context, type, level);
-            var stretches = GetFontStyle(type);
+            var fontStyle = GetFontStyle(type);
             var fontFamily = GetFontFamily(type);
             var fontWeight = GetFontWeight(type);
-            // Typeface takes family, style, weight and stretch in that order, so stretches fills
-            // the style slot. Stretch is always Normal.
-            var typeface = new Typeface(fontFamily, stretches, fontWeight, FontStretches.Normal);
+            // Stretch is always Normal.
+            var typeface = new Typeface(fontFamily, fontStyle, fontWeight, FontStretches.Normal);
             var properties = new MathTextRunProperties(fontSize, context.Foreground, typeface);
             var source = new MathTextSource(text, properties);
             var paragraphProperties = new MathTextParagraphProperties(properties);
             // Formatting starts at character 0 with a paragraph width of 65536, so a piece wraps
             // only when it is wider than that. No previous line break is passed.
-            return Formater.FormatLine(source, 0, 65536, paragraphProperties, null);
+            return Formatter.FormatLine(source, 0, 65536, paragraphProperties, null);
         }
 
         public static double GetFontSize(MathContext context, ContentType type, int level)
