@@ -576,8 +576,8 @@ namespace Sytazo.Windows.MathEditor.Editing
         private void MergeMatom(int preIndex, int preCount, int postIndex, int postCount, IMath grandFather,
             IMath preMath, IMath postMath)
         {
-            // Both holders are emptied first because redoSplit calls this method again with the same
-            // preMath and postMath.
+            // Both holders are emptied first because redoSplit calls this method again with the
+            // same preMath and postMath.
             preMath.Contents.Clear();
             postMath.Contents.Clear();
 
